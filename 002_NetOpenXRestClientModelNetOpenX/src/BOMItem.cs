@@ -1,5 +1,4 @@
 using NetOpenX.Rest.Client.Model;
-using NetOpenX.Rest.Client.Model.Filters;
 using NetOpenX.Rest.Client.Model.Enums;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using System;
 using NetOpenX.Rest.Client.Model;
-using NetOpenX.Rest.Client.Model.Filters;
 using NetOpenX.Rest.Client.Model.Enums;
 using Newtonsoft.Json;
 

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+
+namespace NetOpenX.Rest.Client.Model.NetOpenX
+{
+    /// <summary>
+    /// One entry of ItemSlipLines.KalemSeri (the line's series). Like its neighbours it carries
+    /// only the record's Meta, left out of the JSON when null.
+    /// </summary>
+    public class ItemSlipLineSeries
+    {
+        /// <summary>
+        /// Kaydın META bilgisi.
+        /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public Meta Meta { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace NetOpenX.Rest.Client.Model.Enums
+{
+    /// <summary>
+    /// Whether the alternative is used for a BOMItem's Mrp. Written to and read from JSON by
+    /// member name; a name matching no member is refused.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum JTAltPolitikaMrp
+    {
+        Kullanma,
+        Kullan
+    }
+}
