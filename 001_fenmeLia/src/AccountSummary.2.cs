@@ -1,13 +1,9 @@
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using jalriLioBanking.Common.Models;
-using jalriLioBanking.Common.Models.Enums;
-using jalriLioBanking.Common.Models.Netsis;
-using jalriLioBanking.Common.Models.Request;
-using jalriLioBanking.Common.Models.Response;
-using jalriLioBanking.Common.Utility;
-using fenmeLia.Business;
-using fenmeLia.Integration.Netsis;
+using eLogoBanking.Common.Models;
+using eLogoBanking.Common.Models.Enums;
+using eLogoBanking.Common.Models.Netsis;
+using eLogoBanking.Common.Utility;
 using fenmeLia.Models;
 using fenmeLia.Process;
 using fenmeLia.UI;
@@ -472,8 +468,9 @@ namespace fenmeLia
 
                 // Recorded rows are always shown as Saved. Only unrecorded rows are checked
                 // against the codes gathered above for a missing field.
+                string missingField = "";
                 row.Status = !string.IsNullOrEmpty(erpFicheNo) ? EnumHelper.GetDescription(DataStatus.Saved) : GetSummaryStatusText(voucherType, erpBankCode, erpCustomerCode, checkedBillNo,
-                    accountingCode, creditCardNo, safeDepositCard, projectCode, erpCreditCardCode, erpSafeDepositCode, out string missingField, nonTransferable, row, bankAccountingCode);
+                    accountingCode, creditCardNo, safeDepositCard, projectCode, erpCreditCardCode, erpSafeDepositCode, out missingField, nonTransferable, row, bankAccountingCode);
                 row.MissingField = missingField;
 
                 list.Add(row);

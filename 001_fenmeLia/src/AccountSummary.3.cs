@@ -8,7 +8,6 @@ using DevExpress.XtraGrid.Columns;
 using eLogoBanking.Common;
 using eLogoBanking.Common.Models.Enums;
 using eLogoBanking.Common.Utility;
-using fenmeLia.HttpHelper;
 using fenmeLia.Models;
 using fenmeLia.Process;
 using Newtonsoft.Json;
@@ -67,7 +66,7 @@ namespace fenmeLia
                     MissingField = "ErpCheckBillNo";
 
             }
-            else if (type == TransactionVoucherType.PerDiem || type == TransactionVoucherType.PerDiemBank)
+            else if (type == TransactionVoucherType.BankTransaction || type == TransactionVoucherType.PerDiemBank)
             {
                 isComplete = !string.IsNullOrEmpty(accountingCode);
                 if (string.IsNullOrEmpty(accountingCode))
@@ -236,7 +235,7 @@ namespace fenmeLia
         }
 
         /// <summary>
-        /// Switches rows to PerDiem without any code lookup. Status is set to Complete here while
+        /// Switches rows to the bank slip without any code lookup. Status is set to Complete here while
         /// both accounting code cells are emptied.
         /// </summary>
         private void ChangeSlipTypeToBank(IEnumerable<NetsisAccountSummaryData> accountSummaries, List<int> indexNumbers)
@@ -245,7 +244,7 @@ namespace fenmeLia
             foreach (var item in accountSummaries)
             {
                 item.HasVoucherTypeChanged = true;
-                item.VoucherType = (int)TransactionVoucherType.PerDiem;
+                item.VoucherType = (int)TransactionVoucherType.BankTransaction;
                 item.ErpBankCode = string.Empty;
                 item.ErpCustomerCode = string.Empty;
                 item.DekontNo = string.IsNullOrEmpty(item.DekontNo) ? item.BankDekontNo : item.DekontNo;

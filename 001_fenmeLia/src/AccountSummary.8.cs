@@ -6,7 +6,6 @@ using eLogoBanking.Common;
 using eLogoBanking.Common.ExternalTables;
 using eLogoBanking.Common.Models;
 using eLogoBanking.Common.Models.Enums;
-using eLogoBanking.Common.Models.Services;
 using eLogoBanking.Common.Utility;
 using fenmeLia.Models;
 using fenmeLia.Process;
@@ -430,9 +429,9 @@ namespace fenmeLia
                     dataRow.IsNonTransferable = false;
                     var missingField = "";
                     dataRow.Status = GetSummaryStatusText(voucherType: dataRow.VoucherType,
-                                                erpbankcode: dataRow.ErpBankCode, erpcustomercode: dataRow.ErpCustomerCode, erpchequenumber: dataRow.ErpCheckBillNo,
-                                                accountingcode: dataRow.AccountingCode, erpCreditCardNo: dataRow.ErpCreditCardNo, erpSafeDepositCode: dataRow.ErpSafeDepositCode,
-                                                projectCode: dataRow.ProjectCode, plasiyerCode: dataRow.PlasiyerCode, muhRefCode: dataRow.MuhRefCode, missingField: out missingField, isNonTransferable: dataRow.IsNonTransferable, row: dataRow, bankAccountingCode: dataRow.BankAccountingCode);
+                                                erpBankCode: dataRow.ErpBankCode, erpCustomerCode: dataRow.ErpCustomerCode, erpCheckBillNo: dataRow.ErpCheckBillNo,
+                                                accountingCode: dataRow.AccountingCode, creditcardNo: dataRow.ErpCreditCardNo, erpSafeDepositCode: dataRow.ErpSafeDepositCode,
+                                                projeKod: dataRow.ProjectCode, PlasiyerCode: dataRow.PlasiyerCode, muhRefKod: dataRow.MuhRefCode, MissingField: out missingField, isNonTransferable: dataRow.IsNonTransferable, netsisAccountSummaryData: dataRow, bankAccountingCode: dataRow.BankAccountingCode);
                     dataRow.MissingField = missingField;
                     ProcessHelper.VoucherTypeTable.InsertTable(dataRow.UniqueId, dataRow.VoucherType, (int)DataStatus.Ready, false, 0, "");
                     gridView.RefreshRow(index);

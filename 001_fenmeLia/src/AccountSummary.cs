@@ -32,6 +32,8 @@ namespace fenmeLia
         private List<ExchangeRates> _exchanges;
         private Action _refreshDashboard;
         private List<String> specialAccountsForClose;
+        private bool IsHeaderClicked;
+        private int count;
         #endregion
         #region Grid Control
 

@@ -6,6 +6,12 @@ namespace NAF.Plugin.UI
     /// <summary>Base form of a plug-in screen.</summary>
     public class LogoBaseForm : Form
     {
+        /// <summary>Keeps the host's caption band above the plug-in's docked content free.</summary>
+        public LogoBaseForm()
+        {
+            Padding = new Padding(5, 26, 5, 14);
+        }
+
         /// <summary>The window caption.</summary>
         public string FormCaption
         {

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using eLogoBanking.Common.Models;
+using fenmeLia;
+using Newtonsoft.Json;
+
+/// <summary>Opens the real statement form on the test environment and answers the dialogs it shows.</summary>
+static class FormHarness
+{
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+    static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
+    /// <summary>Texts of the message boxes shown so far, newest last.</summary>
+    public static readonly List<string> Messages = new List<string>();
+    static readonly HashSet<Form> seen = new HashSet<Form>();
+    static Timer timer;
+
+    public static AccountSummary Open(string accountId = "101", string start = "2026-11-16", string end = "2026-12-11")
+    {
+        TestEnvironment.ResetDatabase();
+        var accounts = JsonConvert.DeserializeObject<List<AccountInformation>>(
+            File.ReadAllText(Path.Combine(TestEnvironment.Root, "stubs/EhoCloud/data/accounts.json")));
+        var account = accounts.First(a => a.AccountId == accountId);
+        var request = new BankAccountTransactionRequest { StartDate = start, EndDate = end, AccountId = account.AccountId, BankId = account.BankId, Iban = account.Iban };
+        var form = new AccountSummary(request, account, accounts, () => { });
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    /// <summary>Queues an answer for the next modal dialog; it returns false to wait for a later one.</summary>
+    public static void Answer(Func<Form, bool> answer)
+    {
+        answers.Enqueue(answer);
+        if (timer != null)
+            return;
+        timer = new Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+            {
+                if (seen.Add(f) && f.GetType().GetField("msgbox_text", All)?.GetValue(f) is string text)
+                    Messages.Add(text);
+                if (answers.Count == 0)
+                    f.DialogResult = DialogResult.Cancel;
+                else if (answers.Peek()(f))
+                    answers.Dequeue();
+            }
+        };
+        timer.Start();
+    }
+
+    /// <summary>Answers the next message box with the given button.</summary>
+    public static void AnswerMessage(DialogResult result) => Answer(f =>
+    {
+        if (!f.GetType().FullName.Contains("MessageBox"))
+            return false;
+        f.DialogResult = result;
+        return true;
+    });
+
+    public static T Get<T>(object target, string name) =>
+        (T)(target.GetType().GetField(name, All)?.GetValue(target) ?? target.GetType().GetProperty(name, All).GetValue(target));
+
+    public static object Call(object target, string method, params object[] args) =>
+        target.GetType().GetMethod(method, All).Invoke(target, args);
+
+    /// <summary>Calls an event handler of the form with empty arguments.</summary>
+    public static void Click(object target, string handler) => Call(target, handler, target, EventArgs.Empty);
+}
