@@ -5,7 +5,7 @@ namespace fenmeLia
     /// <summary>Message box with the plug-in's caption.</summary>
     public static class InfoMessage
     {
-        public const string Caption = "eLogo Banking - Hesap Özeti";
+        public const string Caption = "Hesap Özeti";
 
         public static DialogResult Show(string message, MessageBoxButtons buttons = MessageBoxButtons.OK)
         {
