@@ -6,6 +6,7 @@ using System.Linq;
 using eLogoBanking.Common.Models;
 using eLogoBanking.Common.Models.Enums;
 using eLogoBanking.Common.Models.Netsis;
+using eLogoBanking.Common.Utility;
 using fenmeLia.Models;
 using NetOpenX50;
 
@@ -260,7 +261,7 @@ namespace fenmeLia.Process
                             "@SeriNo, @DekontNo, @Project, @Plasiyer, @MuhRef)",
                             new
                             {
-                                Id = row.UniqueId, FisNo = ficheNo, Line = ++line, Date = Day(row.Date), Text = Explanation(row), Type = row.VoucherType, CM = cm,
+                                Id = row.UniqueId, FisNo = ficheNo, Line = ++line, Date = Day(row.Date), Text = Explanation(row, rows), Type = row.VoucherType, CM = cm,
                                 Code = cm == "B" ? row.NetHesCode : row.AccountingCode, BA = (cm == "B") == incoming ? "B" : "A", Tl = tl, Currency = currency,
                                 Foreign = foreign, Card = cm == "M" && row.VoucherType == 6 ? row.ErpCreditCardNo : "", SeriNo = row.DekontSeriNo,
                                 DekontNo = row.DekontNo, Project = row.ProjectCode, Plasiyer = row.PlasiyerCode, MuhRef = row.MuhRefCode
@@ -390,7 +391,7 @@ namespace fenmeLia.Process
                             "PLASIYER_KODU) VALUES (@Id, @FisNo, @Line, @Date, @Text, @CM, @Code, @BA, @Tl, @Currency, @Foreign, @Project, @MuhRef, @Plasiyer)",
                             new
                             {
-                                Id = row.UniqueId, FisNo = ficheNo, Line = ++line, Date = Day(row.Date), Text = Explanation(row), CM = cm,
+                                Id = row.UniqueId, FisNo = ficheNo, Line = ++line, Date = Day(row.Date), Text = Explanation(row, rows), CM = cm,
                                 Code = cm == "B" ? row.BankAccountingCode : row.AccountingCode, BA = (cm == "B") == incoming ? "B" : "A", Tl = tl,
                                 Currency = currency, Foreign = foreign, Project = row.ProjectCode, MuhRef = row.MuhRefCode, Plasiyer = row.PlasiyerCode
                             });
@@ -495,6 +496,20 @@ namespace fenmeLia.Process
         private static string Explanation(NetsisAccountSummaryData row)
         {
             return !string.IsNullOrEmpty(row.GeneralExplanation) ? row.GeneralExplanation : row.Description ?? "";
+        }
+
+        /// <summary>
+        /// In a grouped voucher a row without its own explanation takes the group's, as the form shows it:
+        /// the rows' common description, else "bank name / voucher type".
+        /// </summary>
+        private static string Explanation(NetsisAccountSummaryData row, List<NetsisAccountSummaryData> group)
+        {
+            if (group.Count < 2 || !string.IsNullOrEmpty(row.GeneralExplanation))
+                return Explanation(row);
+            var first = group[0];
+            return group.Any(r => !string.IsNullOrEmpty(r.Description)) && group.Select(r => r.Description).Distinct().Count() == 1
+                ? first.Description
+                : first.AccountBankName + " / " + EnumHelper.GetDescription((TransactionVoucherType)first.VoucherType);
         }
 
         private static string Day(DateTime date)
