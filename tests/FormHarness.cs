@@ -18,9 +18,10 @@ static class FormHarness
     static readonly HashSet<Form> seen = new HashSet<Form>();
     static Timer timer;
 
-    public static AccountSummary Open(string accountId = "101", string start = "2026-11-16", string end = "2026-12-11")
+    public static AccountSummary Open(string accountId = "101", string start = "2026-11-16", string end = "2026-12-11", bool reset = true)
     {
-        TestEnvironment.ResetDatabase();
+        if (reset)
+            TestEnvironment.ResetDatabase();
         var accounts = JsonConvert.DeserializeObject<List<AccountInformation>>(
             File.ReadAllText(Path.Combine(TestEnvironment.Root, "stubs/EhoCloud/data/accounts.json")));
         var account = accounts.First(a => a.AccountId == accountId);
