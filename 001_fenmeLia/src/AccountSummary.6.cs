@@ -351,13 +351,13 @@ namespace fenmeLia
                 // The selection checkbox column is included in the exported file.
                 gridView.OptionsSelection.ShowCheckBoxSelectorInPrintExport = DevExpress.Utils.DefaultBoolean.True;
                 // The page header must contain the literal tokens dtStart and dtEnd for the period
-                // dates to show up in it.
-                gridView.OptionsPrint.RtfPageHeader = gridView.OptionsPrint.RtfPageHeader.Replace("dtStart", dtStart.Text).Replace("dtEnd", dtEnd.Text);
+                // dates to show up in it. The tokens are kept so every export shows the current period.
+                _rtfPageHeader = _rtfPageHeader ?? gridView.OptionsPrint.RtfPageHeader;
+                gridView.OptionsPrint.RtfPageHeader = _rtfPageHeader.Replace("dtStart", dtStart.Text).Replace("dtEnd", dtEnd.Text);
                 gridView.OptionsPrint.EnableAppearanceOddRow = true;
                 gridView.OptionsPrint.AutoWidth = true;
                 // These Printable flags stay on the view after export. The Excel export turns some
-                // of them off, and ReceiverAccountIban and FicheType are not switched back here,
-                // so they stay out of a PDF made after an Excel export.
+                // of them off; each one it turns off is switched back here.
                 gridView.Columns["CurrencyRate"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
                 gridView.Columns["ErpCreditCardNo"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
                 gridView.Columns["ErpCheckBillNo"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
@@ -376,6 +376,8 @@ namespace fenmeLia
                 gridView.Columns["ErpBankCode"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
                 gridView.Columns["ErpCustomerCode"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
                 gridView.Columns["Status"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
+                gridView.Columns["ReceiverAccountIban"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
+                gridView.Columns["FicheType"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.True;
                 try
                 {
                     gridView.ExportToPdf(savedialog.FileName);
@@ -398,10 +400,11 @@ namespace fenmeLia
             {
                 ProcessHelper.Log.Write("Exporting as excel...", LogStatus.Information, nameof(SaveAsExcel_Click));
                 gridView.OptionsSelection.ShowCheckBoxSelectorInPrintExport = DevExpress.Utils.DefaultBoolean.True;
-                gridView.OptionsPrint.RtfPageHeader = gridView.OptionsPrint.RtfPageHeader.Replace("dtStart", dtStart.Text).Replace("dtEnd", dtEnd.Text);
+                _rtfPageHeader = _rtfPageHeader ?? gridView.OptionsPrint.RtfPageHeader;
+                gridView.OptionsPrint.RtfPageHeader = _rtfPageHeader.Replace("dtStart", dtStart.Text).Replace("dtEnd", dtEnd.Text);
                 gridView.OptionsPrint.EnableAppearanceOddRow = true;
                 // These columns are left out of the Excel file. The flags persist until the PDF
-                // export sets some of them back.
+                // export sets them back.
                 gridView.Columns["ReceiverAccountIban"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.False;
                 gridView.Columns["ErpBankCode"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.False;
                 gridView.Columns["ErpCustomerCode"].OptionsColumn.Printable = DevExpress.Utils.DefaultBoolean.False;
@@ -431,9 +434,9 @@ namespace fenmeLia
                 if (_cellInfo != null)
                 {
                     Point p = new Point(_cellInfo.Bounds.Right, _cellInfo.Bounds.Bottom);
-                    // The cell bounds are relative to the grid, so they are shifted by the form's
-                    // Location before the menu is shown.
-                    p.Offset(Location);
+                    // The cell bounds are relative to the grid, so they are turned into screen
+                    // coordinates before the menu is shown.
+                    p = grdAccountSummary.PointToScreen(p);
                     grdAccountSummary.ContextMenuStrip.Show(p);
                 }
             }

@@ -445,8 +445,8 @@ namespace fenmeLia
         private void gridView_ValidatingEditor(object sender, BaseContainerValidateEditorEventArgs e)
         {
 
-            // Only string editor values are parsed. Any other value fails as non-numeric. Zero and
-            // values of 100 or more are rejected.
+            // Only string editor values are parsed. Any other value fails as non-numeric. Zero,
+            // negative values and values of 100 or more are rejected.
             if (gridView.FocusedColumn.FieldName == "OppositeCurrAmount" || gridView.FocusedColumn.FieldName == "CurrencyRate")
             {
                 decimal debt;
@@ -457,7 +457,7 @@ namespace fenmeLia
                     e.ErrorText = "Numeric değer giriniz.";
                     return;
                 }
-                else if (debt == decimal.Zero)
+                else if (debt <= decimal.Zero)
                 {
                     e.Valid = false;
                     e.ErrorText = "Değer 0 dan büyük olmalıdır.";

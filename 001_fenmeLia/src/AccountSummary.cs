@@ -34,6 +34,8 @@ namespace fenmeLia
         private List<String> specialAccountsForClose;
         private bool IsHeaderClicked;
         private int count;
+        /// <summary>The export page header as designed, with its dtStart and dtEnd tokens.</summary>
+        private string _rtfPageHeader;
         #endregion
         #region Grid Control
 
