@@ -18,14 +18,14 @@ static class FormHarness
     static readonly HashSet<Form> seen = new HashSet<Form>();
     static Timer timer;
 
-    public static AccountSummary Open(string accountId = "101", string start = "2026-11-16", string end = "2026-12-11")
+    public static AccountSummary Open(string accountId = "101", string start = "2026-11-16", string end = "2026-12-11", Action refreshDashboard = null)
     {
         TestEnvironment.ResetDatabase();
         var accounts = JsonConvert.DeserializeObject<List<AccountInformation>>(
             File.ReadAllText(Path.Combine(TestEnvironment.Root, "stubs/EhoCloud/data/accounts.json")));
         var account = accounts.First(a => a.AccountId == accountId);
         var request = new BankAccountTransactionRequest { StartDate = start, EndDate = end, AccountId = account.AccountId, BankId = account.BankId, Iban = account.Iban };
-        var form = new AccountSummary(request, account, accounts, () => { });
+        var form = new AccountSummary(request, account, accounts, refreshDashboard ?? (() => { }));
         form.Show();
         Application.DoEvents();
         return form;
@@ -59,6 +59,17 @@ static class FormHarness
         if (!f.GetType().FullName.Contains("MessageBox"))
             return false;
         f.DialogResult = result;
+        return true;
+    });
+
+    /// <summary>Answers the next file dialog (Mono's save/open form): types the path as the file name and presses its OK button.</summary>
+    public static void AnswerFile(string path) => Answer(f =>
+    {
+        var name = f.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+        if (name == null || !(f.AcceptButton is Button ok))
+            return false;
+        name.Text = path;
+        ok.PerformClick();
         return true;
     });
 
