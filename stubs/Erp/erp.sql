@@ -39,6 +39,7 @@ CREATE TABLE CARISABIT (
 INSERT INTO CARISABIT VALUES ('120.01.001', 'ABC Ticaret Ltd', '1111111111', 'TR450001000000000011112222', '',         '', '', 'H', 0, 'P01', 'H');
 INSERT INTO CARISABIT VALUES ('120.01.002', 'Demir Sanayi AŞ', '2222222222', '',                           '33334444', '', '', 'H', 0, 'P02', 'H');
 INSERT INTO CARISABIT VALUES ('120.01.003', 'Yıldız Gıda',     '3333333333', '',                           '',         '', '', 'H', 0, 'P01', 'E');
+INSERT INTO CARISABIT VALUES ('120.02.001', 'Deniz Dış Ticaret', '5555555555', '',                         '',         '', '', 'E', 0, 'P01', 'H');
 INSERT INTO CARISABIT VALUES ('320.01.001', 'Global Supply',   '4444444444', 'TR780001500000000077778888', '',         '', '', 'E', 2, 'P02', 'H');
 
 -- Cheques and bills. TIP = TCekSenType (0 customer cheque, 1 customer bill, 2 own cheque, 3 own bill).
@@ -96,6 +97,7 @@ INSERT INTO MUHPLAN VALUES ('689.01.001', 'Diğer Olağandışı Giderler');
 DROP TABLE IF EXISTS PROJE;
 CREATE TABLE PROJE (KOD TEXT PRIMARY KEY, ADI TEXT);
 INSERT INTO PROJE VALUES ('P2026', 'Merkez Proje');
+INSERT INTO PROJE VALUES ('P2027', 'Şube Proje');
 
 DROP TABLE IF EXISTS MUHREF;
 CREATE TABLE MUHREF (KOD TEXT PRIMARY KEY, ADI TEXT);
