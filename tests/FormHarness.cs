@@ -26,6 +26,7 @@ static class FormHarness
         var account = accounts.First(a => a.AccountId == accountId);
         var request = new BankAccountTransactionRequest { StartDate = start, EndDate = end, AccountId = account.AccountId, BankId = account.BankId, Iban = account.Iban };
         var form = new AccountSummary(request, account, accounts, () => { });
+        StartTimer();
         form.Show();
         Application.DoEvents();
         return form;
@@ -35,6 +36,12 @@ static class FormHarness
     public static void Answer(Func<Form, bool> answer)
     {
         answers.Enqueue(answer);
+        StartTimer();
+    }
+
+    /// <summary>From the first form on, a timer answers (or cancels) every modal dialog.</summary>
+    static void StartTimer()
+    {
         if (timer != null)
             return;
         timer = new Timer { Interval = 100 };
@@ -51,6 +58,14 @@ static class FormHarness
             }
         };
         timer.Start();
+    }
+
+    /// <summary>Drops the queued answers no dialog has taken; returns how many there were.</summary>
+    public static int DropAnswers()
+    {
+        int count = answers.Count;
+        answers.Clear();
+        return count;
     }
 
     /// <summary>Answers the next message box with the given button.</summary>
