@@ -2,52 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using eLogoBanking.Common.Models;
 using eLogoBanking.Common.Services;
-using EhoCloud;
 using Newtonsoft.Json;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
-/// <summary>The cloud stand-in on a free 127.0.0.1 port, serving the shipped demo data.</summary>
-public class CloudStandInFixture : IDisposable
+/// <summary>The cloud client against the cloud stand-in of the test environment, serving the shipped demo data.</summary>
+public class CloudServiceTests
 {
-    public string DataFolder { get; }
-    public string Url { get; }
-    private readonly HttpListener _listener;
+    static List<BankAccountTransactionResponse> FileTransactions() =>
+        JsonConvert.DeserializeObject<List<BankAccountTransactionResponse>>(File.ReadAllText(Path.Combine(TestEnvironment.Root, "stubs", "EhoCloud", "data", "transactions.json")));
 
-    public CloudStandInFixture()
+    public CloudServiceTests()
     {
-        var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-        while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "stubs", "EhoCloud", "data")))
-            dir = dir.Parent;
-        if (dir == null)
-            throw new DirectoryNotFoundException("stubs/EhoCloud/data not found above " + AppDomain.CurrentDomain.BaseDirectory);
-        DataFolder = Path.Combine(dir.FullName, "stubs", "EhoCloud", "data");
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        _listener = EhoCloudServer.Start(port, DataFolder);
-        Url = "http://127.0.0.1:" + port + "/";
-    }
-
-    public List<BankAccountTransactionResponse> FileTransactions() =>
-        JsonConvert.DeserializeObject<List<BankAccountTransactionResponse>>(File.ReadAllText(Path.Combine(DataFolder, "transactions.json")));
-
-    public void Dispose() => _listener.Stop();
-}
-
-public class CloudServiceTests : IClassFixture<CloudStandInFixture>
-{
-    private readonly CloudStandInFixture _cloud;
-
-    public CloudServiceTests(CloudStandInFixture cloud)
-    {
-        _cloud = cloud;
-        FintechEhoCloudService.BaseUrl = cloud.Url;
+        FintechEhoCloudService.BaseUrl = TestEnvironment.CloudUrl;
     }
 
     private static BankTransactionComposedResponse Query(string accountId, string start, string end, bool allTime = false) =>
@@ -58,7 +27,7 @@ public class CloudServiceTests : IClassFixture<CloudStandInFixture>
     public void Transactions_OfOneAccount_InTheDateSpanOnly()
     {
         var result = Query("101", "2026-11-17", "2026-11-24");
-        var expected = _cloud.FileTransactions()
+        var expected = FileTransactions()
             .Where(t => t.AccountId == "101" && t.Time.Date >= new DateTime(2026, 11, 17) && t.Time.Date <= new DateTime(2026, 11, 24))
             .Select(t => t.Id).OrderBy(i => i).ToList();
         Assert.Null(result.ErrorMessage);
@@ -70,7 +39,7 @@ public class CloudServiceTests : IClassFixture<CloudStandInFixture>
     [Fact]
     public void Transactions_OfAllAccounts_ForZero()
     {
-        var all = _cloud.FileTransactions();
+        var all = FileTransactions();
         var allTime = Query("0", null, null, allTime: true);
         Assert.Equal(all.Count, allTime.Transactions.Count);
         Assert.Equal(new[] { "101", "102", "103" }, allTime.Transactions.Select(t => t.AccountId).Distinct().OrderBy(a => a));
@@ -102,7 +71,7 @@ public class CloudServiceTests : IClassFixture<CloudStandInFixture>
     [Fact]
     public void Receipt_IdmError_NotFound_AndImportablePdf()
     {
-        var ykb = _cloud.FileTransactions().First(t => t.AccountBankCode == "YapiKredi");
+        var ykb = FileTransactions().First(t => t.AccountBankCode == "YapiKredi");
         Assert.Equal("IdmError", Receipt(ykb.Id, "").ErrorMessage);
         var unknown = Receipt("NO-SUCH-DOC", "demo-token");
         Assert.False(string.IsNullOrEmpty(unknown.ErrorMessage));

@@ -13,9 +13,9 @@ static class FormHarness
 {
     const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
     static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
-    /// <summary>Texts of the message boxes shown so far, newest last.</summary>
+    /// <summary>Texts of the message boxes shown since the last Open, newest last.</summary>
     public static readonly List<string> Messages = new List<string>();
-    static readonly HashSet<Form> seen = new HashSet<Form>();
+    static readonly Dictionary<Form, int> waiting = new Dictionary<Form, int>();
     static Timer timer;
 
     public static AccountSummary Open(string accountId = "101", string start = "2026-11-16", string end = "2026-12-11", bool reset = true, Action refreshDashboard = null)
@@ -27,6 +27,10 @@ static class FormHarness
         var account = accounts.First(a => a.AccountId == accountId);
         var request = new BankAccountTransactionRequest { StartDate = start, EndDate = end, AccountId = account.AccountId, BankId = account.BankId, Iban = account.Iban };
         var form = new AccountSummary(request, account, accounts, refreshDashboard ?? (() => { }));
+        // Each test answers its own dialogs: answers and messages an earlier test left are dropped.
+        answers.Clear();
+        Messages.Clear();
+        StartTimer();
         form.Show();
         Application.DoEvents();
         return form;
@@ -36,6 +40,12 @@ static class FormHarness
     public static void Answer(Func<Form, bool> answer)
     {
         answers.Enqueue(answer);
+        StartTimer();
+    }
+
+    /// <summary>From the first form on, a timer answers (or cancels) every modal dialog.</summary>
+    static void StartTimer()
+    {
         if (timer != null)
             return;
         timer = new Timer { Interval = 100 };
@@ -43,15 +53,25 @@ static class FormHarness
         {
             foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
             {
-                if (seen.Add(f) && f.GetType().GetField("msgbox_text", All)?.GetValue(f) is string text)
+                if (!waiting.ContainsKey(f) && f.GetType().GetField("msgbox_text", All)?.GetValue(f) is string text)
                     Messages.Add(text);
-                if (answers.Count == 0)
+                // A dialog nobody answers within about five seconds is cancelled, so no test hangs.
+                waiting[f] = waiting.TryGetValue(f, out int ticks) ? ticks + 1 : 0;
+                if (answers.Count == 0 || ticks > 50)
                     f.DialogResult = DialogResult.Cancel;
                 else if (answers.Peek()(f))
                     answers.Dequeue();
             }
         };
         timer.Start();
+    }
+
+    /// <summary>Drops the queued answers no dialog has taken; returns how many there were.</summary>
+    public static int DropAnswers()
+    {
+        int count = answers.Count;
+        answers.Clear();
+        return count;
     }
 
     /// <summary>Answers the next message box with the given button.</summary>
