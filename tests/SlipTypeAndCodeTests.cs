@@ -138,6 +138,31 @@ public class SlipTypeAndCodeTests : IDisposable
         Assert.Equal((type, status, value), (R(id).VoucherType, R(id).Status, Field(id, field)));
     }
 
+    /// <summary>The credit-row skip and the bank/customer precedence follow the type picked in the dialog, not the route's:
+    /// a credit row retyped to Havale/EFT stays so when credit card is picked; at most one of bank and customer code stays.</summary>
+    [Theory]
+    [InlineData(true, "changeSlipTypeButton", "TX1012", "Kredi Kartı Fişi")]
+    [InlineData(false, "virementSlipMenuItem", "TX1023", "Havale/EFT Fişi")]
+    public void ChangeSlipType_PickedTypeOtherThanTheRoute_DecidesTheChecks(bool retypedFirst, string route, string id, string pick)
+    {
+        Open("101");
+        Complete(id);
+        if (retypedFirst)
+        {
+            Select(id);
+            SlipType();
+            FormHarness.Get<Button>(form, "changeSlipTypeButton").PerformClick();
+        }
+        Select(id);
+        SlipType(pick);
+        if (route == "changeSlipTypeButton")
+            FormHarness.Get<Button>(form, route).PerformClick();
+        else
+            Menu(route);
+        var row = R(id);
+        Assert.Equal((1, Ready, "", "120.01.001", "Havale/EFT Fişi"), (row.VoucherType, row.Status, row.ErpBankCode ?? "", row.ErpCustomerCode ?? "", Field(id, "FicheType")));
+    }
+
     [Fact]
     public void PickCodes_CustomerOppositeCurrencyProjectReference_RowBecomesReady()
     {

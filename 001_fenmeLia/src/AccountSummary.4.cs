@@ -46,7 +46,8 @@ namespace fenmeLia
                 foreach (int selectedIndex in this.gridView.GetSelectedRows())
                 {
                     var accountSummary = (NetsisAccountSummaryData)gridView.GetRow(selectedIndex);
-                    if (accountSummary.DebitOrCredit == "A" && voucherType == TransactionVoucherType.PersonalPos)
+                    // Credit rows are skipped when the type picked in the dialog is PersonalPos.
+                    if (accountSummary.DebitOrCredit == "A" && changeSlipTypeVM.SlipType == TransactionVoucherType.PersonalPos)
                     {
                         continue;
                     }
@@ -152,11 +153,12 @@ namespace fenmeLia
 
                             gridView.SetRowCellValue(accountSumIndexNumbers[count], "AccountingCode", accountingCode);
 
-                            // When the row has both codes, whichever code the rule itself supplies
-                            // wins and the other is emptied. If the rule supplies both, both
+                            // When the type picked in the dialog is RemittalOrEft and the row has
+                            // both codes, whichever code the rule itself supplies wins and the
+                            // other is emptied. If the rule supplies both, both
                             // locals end up empty and the grid keeps the row's own codes through
                             // the fallback further down.
-                            if (voucherType == TransactionVoucherType.RemittalOrEft && !string.IsNullOrEmpty(erpBankCode) && !string.IsNullOrEmpty(erpCustomerCode))
+                            if (changeSlipTypeVM.SlipType == TransactionVoucherType.RemittalOrEft && !string.IsNullOrEmpty(erpBankCode) && !string.IsNullOrEmpty(erpCustomerCode))
                             {
                                 if (!string.IsNullOrEmpty(slipSetting.ErpCustomerCode))
                                 {
@@ -218,21 +220,21 @@ namespace fenmeLia
                             this.gridView.RefreshRowCell(accountSumIndexNumbers[count], this.gridView.Columns["CurrencyRate"]);
                         }
 
-                        // For BankPos, RemittalOrEft and Virement the bank code takes precedence
-                        // over the customer code. The row object is cleared as well as the local,
+                        // When the type picked in the dialog is BankPos, RemittalOrEft or
+                        // Virement, the bank code takes precedence over the customer code. The row object is cleared as well as the local,
                         // because the grid write below falls back to account.ErpCustomerCode when
                         // the local is empty.
-                        if (!string.IsNullOrEmpty(erpBankCode) && (voucherType == TransactionVoucherType.BankPos || voucherType == TransactionVoucherType.RemittalOrEft || voucherType == TransactionVoucherType.Virement))
+                        if (!string.IsNullOrEmpty(erpBankCode) && (changeSlipTypeVM.SlipType == TransactionVoucherType.BankPos || changeSlipTypeVM.SlipType == TransactionVoucherType.RemittalOrEft || changeSlipTypeVM.SlipType == TransactionVoucherType.Virement))
                         {
                             erpCustomerCode = string.Empty;
                             account.ErpCustomerCode = string.Empty;
                         }
 
-                        // For RemittalOrEft, a customer code survives only when the bank-code
+                        // When the picked type is RemittalOrEft, a customer code survives only when the bank-code
                         // check above left no bank code. Clearing account.ErpBankCode as well
                         // stops the fallback at the next SetRowCellValue from bringing the old
                         // bank code back, so at most one of the two codes reaches the grid.
-                        if (!string.IsNullOrEmpty(erpCustomerCode) && voucherType == TransactionVoucherType.RemittalOrEft)
+                        if (!string.IsNullOrEmpty(erpCustomerCode) && changeSlipTypeVM.SlipType == TransactionVoucherType.RemittalOrEft)
                         {
                             erpBankCode = string.Empty;
                             account.ErpBankCode = string.Empty;
