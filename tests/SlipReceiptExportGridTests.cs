@@ -65,16 +65,33 @@ public class SlipReceiptExportGridTests
     }
 
     [Fact]
-    public void Receipt_YapiKrediRow_PdfWrittenToTheTempFolder()
+    public void Receipt_YapiKrediRow_PdfWrittenToTheTempFolderAndOpened()
     {
         string file = Path.GetTempPath() + "welriDor/Dekont-TX1019.pdf";
         File.Delete(file);
+        // A recording xdg-open on PATH stands for the desktop's opener: it writes down the file handed to it.
+        string bin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"))).FullName;
+        string opened = Path.Combine(bin, "opened");
+        File.WriteAllText(Path.Combine(bin, "xdg-open"), $"#!/bin/sh\necho \"$1\" > \"{opened}.tmp\" && mv \"{opened}.tmp\" \"{opened}\"\n");
+        Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+        string path = Environment.GetEnvironmentVariable("PATH");
         var form = H.Open();
         var view = View(form);
         view.FocusedRowHandle = Handle(view, "TX1019");
-        // Opening it (Process.Start) finds no viewer under Mono here; the handler logs that.
-        H.Click(form, "ViewDekontPdfMenuItem_Click");
+        Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+        try
+        {
+            H.Click(form, "ViewDekontPdfMenuItem_Click");
+            for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                System.Threading.Thread.Sleep(100);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+        }
         Assert.Contains("İşlem no: TX1019", PdfLines(file));
+        Assert.Equal(file, File.ReadAllText(opened).Trim());
+        Directory.Delete(bin, true);
         form.Close();
     }
 

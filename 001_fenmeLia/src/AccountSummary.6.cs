@@ -286,8 +286,12 @@ namespace fenmeLia
                 }
                 
                 pdfDocs.Save(filepath);
-                // UseShellExecute opens the file with the PDF viewer registered in Windows.
-                System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filepath, UseShellExecute = true });
+                // On Unix the file is handed to xdg-open, the desktop's opener; elsewhere
+                // UseShellExecute opens it with the PDF viewer registered in Windows.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start(new ProcessStartInfo("xdg-open", "\"" + filepath + "\"") { UseShellExecute = false });
+                else
+                    System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filepath, UseShellExecute = true });
             }
             catch (Exception ex)
             {

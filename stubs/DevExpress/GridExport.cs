@@ -102,7 +102,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 g.DrawRectangle(new XPen(XColors.Gray, 0.3), bounds);
                 string text = Fit(g, CellText(i < cells.Length ? cells[i] : null), font, widths[i] - 4);
                 var inner = new XRect(x + 2, y, Math.Max(0, widths[i] - 4), height);
-                g.DrawString(text, font, XBrushes.Black, inner, right[i] ? XStringFormats.CenterRight : XStringFormats.CenterLeft);
+                // Text that does not fit even shortened is drawn from its start, clipped to the cell.
+                bool clipped = g.MeasureString(text, font).Width > inner.Width;
+                XGraphicsState state = g.Save();
+                g.IntersectClip(inner);
+                g.DrawString(text, font, XBrushes.Black, inner, right[i] && !clipped ? XStringFormats.CenterRight : XStringFormats.CenterLeft);
+                g.Restore(state);
                 x += widths[i];
             }
         }
@@ -112,7 +117,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             return Convert.ToString(value, CultureInfo.CurrentCulture) ?? "";
         }
 
-        /// <summary>The longest start of <paramref name="text"/> (with "…") that fits in <paramref name="width"/>.</summary>
+        /// <summary>The longest start of <paramref name="text"/> (with "…") that fits in <paramref name="width"/>;
+        /// when not even one character with "…" fits, the shortest start that fills the width, to be drawn clipped.</summary>
         private static string Fit(XGraphics g, string text, XFont font, double width)
         {
             text = text.Replace('\r', ' ').Replace('\n', ' ');
@@ -134,7 +140,16 @@ namespace DevExpress.XtraGrid.Views.Grid
                     high = mid - 1;
                 }
             }
-            return low == 0 ? "" : text.Substring(0, low) + "\u2026";
+            if (low > 0)
+            {
+                return text.Substring(0, low) + "\u2026";
+            }
+            int shown = 1;
+            while (shown < text.Length && g.MeasureString(text.Substring(0, shown), font).Width < width)
+            {
+                shown++;
+            }
+            return text.Substring(0, shown);
         }
 
         /// <summary>Portrait width and height in points.</summary>

@@ -1,5 +1,5 @@
 // Stands in for the DevExpress WinForms control library: the validation provider and rules of
-// DevExpress.XtraEditors.DXErrorProvider, shown through a WinForms ErrorProvider.
+// DevExpress.XtraEditors.DXErrorProvider, shown through a WinForms ErrorProvider and a tooltip.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,12 +91,15 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         }
     }
 
-    /// <summary>Keeps one rule per control; Validate runs them all and marks failures with an error icon.</summary>
+    /// <summary>Keeps one rule per control; Validate runs them all, marks failures with an error icon
+    /// and shows the first failure's text at its control.</summary>
     public class DXValidationProvider : Component, ISupportInitialize
     {
         private readonly List<Control> controls = new List<Control>();
         private readonly Dictionary<Control, ValidationRuleBase> rules = new Dictionary<Control, ValidationRuleBase>();
         private readonly ErrorProvider errors = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
+        // Under Mono the icon can land behind a docked panel.
+        private readonly ToolTip errorTip = new ToolTip();
 
         public DXValidationProvider(IContainer container)
         {
@@ -121,15 +124,23 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 
         public bool Validate()
         {
-            bool allValid = true;
+            Control failed = null;
             foreach (Control control in controls)
             {
                 ValidationRuleBase rule = rules[control];
                 bool valid = rule.Validate(control, ValueOf(control));
                 errors.SetError(control, valid ? "" : rule.ErrorText ?? "");
-                allValid &= valid;
+                errorTip.Hide(control);
+                if (!valid && failed == null)
+                {
+                    failed = control;
+                }
             }
-            return allValid;
+            if (failed != null)
+            {
+                errorTip.Show(errors.GetError(failed), failed, 0, failed.Height, 5000);
+            }
+            return failed == null;
         }
 
         internal static object ValueOf(Control control)
@@ -146,6 +157,7 @@ namespace DevExpress.XtraEditors.DXErrorProvider
             if (disposing)
             {
                 errors.Dispose();
+                errorTip.Dispose();
             }
             base.Dispose(disposing);
         }
