@@ -129,6 +129,30 @@ public class OpenListCloseTests
         form.Close();
     }
 
+    /// <summary>The session ends (the cloud answers 401) while the window opens or lists: the dashboard is refreshed once and
+    /// the window closes with its loading screen, showing no message after that.</summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void SessionEnded_OnOpenOrList_ClosesTheWindowQuietly(bool onOpen)
+    {
+        int refreshed = 0;
+        TestEnvironment.ResetDatabase();
+        var form = onOpen ? null : H.Open("101", reset: false, refreshDashboard: () => refreshed++);
+        H.Messages.Clear();
+        TestEnvironment.WithSessionEnded(() =>
+        {
+            if (onOpen)
+                form = H.Open("101", reset: false, refreshDashboard: () => refreshed++);
+            else
+                H.Click(form, "GetDataButton_Click");
+            Application.DoEvents();
+        });
+        Assert.Equal((1, true), (refreshed, form.IsDisposed));
+        Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Name == "loadingScreen");
+        Assert.Empty(H.Messages);
+    }
+
     [Fact]
     public void Job12_Close_StoresGroupingChoice_NewWindowGetsItBack()
     {

@@ -183,20 +183,28 @@ public class SaveTests : IDisposable
         Assert.Equal(0, Count("CEKSENDEKONT", "TX1012") + Count("DEKOTRA", "TX1018"));
     }
 
+    /// <summary>The virement from Yapı Kredi to İş Bankası appears on both accounts' statements: the row saved second repeats
+    /// the first. So does the exchange from Garanti USD to Yapı Kredi TL, found in the bank account's currency only.</summary>
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void Save_RepeatTransfer_AsksFirst_YesSaves_NoMarksNonTransferable(bool yes)
+    [InlineData(true, "TX1009", "TX1010", "", "20.000,00 TL'lik")]
+    [InlineData(false, "TX1009", "TX1010", "", "20.000,00 TL'lik")]
+    [InlineData(false, "TX1020", "TX1021", "YKB-TL", "500,00 USD'lik")]
+    public void Save_RepeatTransfer_AsksFirst_YesSaves_NoMarksNonTransferable(bool yes, string a, string b, string bankOfA, string amount)
     {
-        // The virement from Yapı Kredi to İş Bankası appears on both accounts' statements: the row saved second repeats the first.
         Open("0");
-        foreach (var id in new[] { "TX1009", "TX1010" })
+        foreach (var id in new[] { a, b })
             Set(id, "ProjectCode=P2026;PlasiyerCode=P01;MuhRefCode=R01");
-        string first = Handle("TX1009") < Handle("TX1010") ? "TX1009" : "TX1010", second = first == "TX1009" ? "TX1010" : "TX1009";
+        if (bankOfA != "")
+        {
+            Set(a, "ErpBankCode=" + bankOfA);
+            Set(b, "ErpBankCode=" + Row(a).NetHesCode);
+            view.SetRowCellValue(Handle(a), "CurrencyRate", 34.03); // 500 USD bought 17,015 TL
+        }
+        string first = Handle(a) < Handle(b) ? a : b, second = first == a ? b : a;
         int seen = H.Messages.Count;
-        Save(new[] { "TX1009", "TX1010" }, yes ? DialogResult.Yes : DialogResult.No);
+        Save(new[] { a, b }, yes ? DialogResult.Yes : DialogResult.No);
 
-        Assert.Contains(H.Messages.Skip(seen), m => m.EndsWith("20.000,00 TL'lik fiş daha önce oluşturulmuştur. Tekrar Oluşturmak istediğinize emin misiniz ?"));
+        Assert.Contains(H.Messages.Skip(seen), m => m.EndsWith(amount + " fiş daha önce oluşturulmuştur. Tekrar Oluşturmak istediğinize emin misiniz ?"));
         Assert.Equal(Saved, Row(first).Status);
         Assert.Equal(yes ? 1 : 0, Count("BANKALOGTRA", second));
         Relist();

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
+using eLogoBanking.Common.DataAccess;
 using fenmeLia;
 using fenmeLia.Models;
 using fenmeLia.UI;
@@ -182,6 +183,13 @@ public class SlipTypeAndCodeTests : IDisposable
         Pick("R01");
         Cell("GetMuhRefCodeRepoItemButtonEdit_ButtonClick", "TX1001");
         Assert.Equal(("P2026", "R01", Ready, ""), (row.ProjectCode, row.MuhRefCode, row.Status, row.MissingField));
+
+        // GBP has no rate among the listing's: it is asked of the cloud, whose session has ended. The window closes and
+        // nothing more is written to the row.
+        double? rate = row.OppositeCurrAmount;
+        Pick("3");
+        TestEnvironment.WithSessionEnded(() => Cell("getOppositeCurrencyRepoItemButtonEdit_ButtonClick", "TX1001"));
+        Assert.Equal((true, rate), (form.IsDisposed, row.OppositeCurrAmount));
     }
 
     [Theory]
@@ -225,12 +233,16 @@ public class SlipTypeAndCodeTests : IDisposable
     }
 
     [Theory]
-    [InlineData("101", "TX1030", false, "CK1001", null)]
-    [InlineData("101", "TX1012", true, "", "Hareket tutarı ile Çek/Senet tutarı uyuşmamaktadır.")]
-    [InlineData("102", "TX1004", true, "", "Hareket para birimi ile Çek/Senet para birimi uyuşmamaktadır.")]
-    public void ChequeCell_TakesThePaper_OrRefusesOnCurrencyOrAmount(string account, string id, bool retypedWithRule, string number, string message)
+    [InlineData("101", "TX1030", false, "CK1001", "CK1001", null)]
+    [InlineData("101", "TX1012", true, "CK1001", "", "Hareket tutarı ile Çek/Senet tutarı uyuşmamaktadır.")]
+    [InlineData("102", "TX1004", true, "CK1001", "", "Hareket para birimi ile Çek/Senet para birimi uyuşmamaktadır.")]
+    [InlineData("101", "TX1012", true, "CK5001;CK5002;CK5003", "CK5001;CK5002;CK5003", null)] // 759.65 + 1736.61 + 3.74 = 2500
+    public void ChequeCell_TakesThePaper_OrRefusesOnCurrencyOrAmount(string account, string id, bool retypedWithRule, string papers, string number, string message)
     {
         Open(account);
+        foreach (var (no, amount) in new[] { ("CK5001", 759.65), ("CK5002", 1736.61), ("CK5003", 3.74) })
+            new DataAccessHelper(TestEnvironment.DatabaseFile).ExecuteNonQuery(
+                "INSERT INTO CEKSEN VALUES (0, @No, '120.01.001', @Amount, 0, 0, 'TL', 'TL', '2026-12-01', '', 'P2026', 'P01', 'R01', 0)", new { No = no, Amount = amount });
         if (retypedWithRule)
         {
             Complete(id);
@@ -246,7 +258,7 @@ public class SlipTypeAndCodeTests : IDisposable
             if (!(f is CheckBillForm))
                 return false;
             foreach (ListViewItem item in ((ListView)f.Controls["checkBillList"]).Items)
-                item.Checked = item.Text == "CK1001";
+                item.Checked = papers.Split(';').Contains(item.Text);
             f.DialogResult = DialogResult.OK;
             return true;
         });

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using EhoCloud;
 using eLogoBanking.Common.DataAccess;
 using eLogoBanking.Common.ExternalTables;
@@ -36,10 +37,7 @@ static class TestEnvironment
         DatabaseFile = Path.Combine(Path.GetTempPath(), "fenmeLia-test-" + Guid.NewGuid().ToString("N") + ".db");
         RunErpScript();
 
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = FreePort();
         cloud = EhoCloudServer.Start(port, Path.Combine(Root, "stubs", "EhoCloud", "data"));
         CloudUrl = "http://127.0.0.1:" + port + "/";
         FintechEhoCloudService.BaseUrl = CloudUrl;
@@ -62,6 +60,47 @@ static class TestEnvironment
         ProcessHelper.SetBnkHesSabits();
         ProcessHelper.SetCariSabits();
         ProcessHelper.SetCheckBills();
+    }
+
+    static int FreePort()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>Runs the action while the cloud answers every request 401, as it does once the user's session has ended.</summary>
+    public static void WithSessionEnded(Action action)
+    {
+        string url = "http://127.0.0.1:" + FreePort() + "/";
+        var refusing = new HttpListener();
+        refusing.Prefixes.Add(url);
+        refusing.Start();
+        Task.Run(() =>
+        {
+            while (refusing.IsListening)
+            {
+                try
+                {
+                    var context = refusing.GetContext();
+                    context.Response.StatusCode = 401;
+                    context.Response.Close();
+                }
+                catch (Exception) { } // the listener was stopped
+            }
+        });
+        FintechEhoCloudService.BaseUrl = url;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            refusing.Stop();
+            FintechEhoCloudService.BaseUrl = CloudUrl;
+        }
     }
 
     static DataAccessHelper RunErpScript()

@@ -137,7 +137,7 @@ namespace fenmeLia
                             oppositeCurrType = ProcessHelper.GetCreditCardDovizTipi(creditCardNoArr.Length > 1 ? creditCardNoArr[0] : creditCardNo);
                             var _OppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(oppositeCurrType);
                             oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == _OppositeCurrSiraNo).Value;
-                            if (dekoTraList.FirstOrDefault()?.DOVTIP != 0)
+                            if ((dekoTraList.FirstOrDefault()?.DOVTIP ?? 0) != 0)
                             {
                                 currencyRate = Math.Round((double)dekoTraList.FirstOrDefault().TUTAR / dekoTraList.FirstOrDefault().DOVTUT, 4);
                             }
@@ -321,7 +321,7 @@ namespace fenmeLia
                                 // transaction amount exactly. Amount is used for cheques in the
                                 // account currency and DovTutar otherwise. Cheques of 600 and 400
                                 // match a -1000 transaction; 600 and 399 do not.
-                                if (checkBills.Sum(a => accountCurrency == a.Currency ? a.Amount : a.DovTutar) != Math.Abs(item.Amount))
+                                if (checkBills.Sum(a => (decimal)(accountCurrency == a.Currency ? a.Amount : a.DovTutar)) != (decimal)Math.Abs(item.Amount))
                                 {
                                     checkBills = null;
                                 }
@@ -456,6 +456,7 @@ namespace fenmeLia
                 if (erpFicheNo == "")
                 {
                     var defaultCurrency = GetCurrencyValuesFromRow(row);
+                    if (IsDisposed) return;
                     row.OppositeCurrType = defaultCurrency.OppositeCurrencyType;
                     row.OppositeCurr = defaultCurrency.OppositeCurrencyName;
                     row.CurrencyRate = defaultCurrency.CurrencyAmount;

@@ -235,8 +235,8 @@ namespace fenmeLia
         }
 
         /// <summary>
-        /// Switches rows to the bank slip without any code lookup. Status is set to Complete here while
-        /// both accounting code cells are emptied.
+        /// Switches rows to the bank slip without any code lookup. Status is set to Incomplete here,
+        /// since both accounting code cells are emptied and the bank slip needs the accounting code.
         /// </summary>
         private void ChangeSlipTypeToBank(IEnumerable<NetsisAccountSummaryData> accountSummaries, List<int> indexNumbers)
         {
@@ -254,7 +254,7 @@ namespace fenmeLia
                 gridView.SetRowCellValue(indexNumbers[i], "VoucherType", item.VoucherType);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpCreditCardNo", string.Empty);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpSafeDepositCode", string.Empty);
-                gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Complete));
+                gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Incomplete));
                 gridView.SetRowCellValue(indexNumbers[i], "DekontNo", item.DekontNo);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpCheckBillNo", item.ErpCheckBillNo);
                 gridView.SetRowCellValue(indexNumbers[i], "BankAccountingCode", string.Empty);

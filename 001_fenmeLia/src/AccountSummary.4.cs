@@ -52,7 +52,7 @@ namespace fenmeLia
                         continue;
                     }
 
-                    string dataStatus = gridView.GetRowCellValue(selectedIndex, "ErpFicheNo").ToString();
+                    string dataStatus = gridView.GetRowCellValue(selectedIndex, "ErpFicheNo")?.ToString();
                     // Rows that already carry an ERP fiche number or are Registered are never
                     // retyped.
                     if (!string.IsNullOrEmpty(dataStatus) || gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.Registered))
@@ -201,6 +201,7 @@ namespace fenmeLia
                         // Currency values are read from the row after the codes above have been
                         // written, so they reflect the new rule.
                         var rr = GetCurrencyValuesFromRow((NetsisAccountSummaryData)gridView.GetRow(accountSumIndexNumbers[count]));
+                        if (IsDisposed) return;
 
                         gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurr", rr.OppositeCurrencyName);
                         gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrType", rr.OppositeCurrencyType);
@@ -515,6 +516,7 @@ namespace fenmeLia
                 {
                     _refreshDashboard.Invoke();
                     this.Close();
+                    return;
                 }
 
                 this._bankAccountTransactionResponse = bankTransactionComposedResponse?.Transactions;

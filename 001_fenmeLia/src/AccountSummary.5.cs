@@ -31,8 +31,10 @@ namespace fenmeLia
                 return;
 
             // Reset on every save click. AfterSave adds to this list, and the matching forms open
-            // only after the whole batch has finished.
+            // only after the whole batch has finished. A declined repeat prompt of an earlier
+            // click must not hide this click's failure message.
             specialAccountsForClose = new List<string>();
+            dialogVirmanNo = false;
 
             var transactionSuccess = 0;
             var selectedRowIndexes = gridView.GetSelectedRows();
@@ -215,11 +217,12 @@ namespace fenmeLia
                             }
                         }
 
-                        // Each call replaces avans, so the check below sees only the result for
-                        // the last entry in the list, which is the statement-currency query.
+                        // The statement-currency query runs only when the bank-currency query found
+                        // nothing, so a transfer found by either query reaches the check below.
                         foreach (var item in avansListele)
                         {
-                            avans = ProcessHelper.NetsisGetTransferList(item.Date, item.Amount, item.Curr, Direction);
+                            if (avans == null || avans.Count == 0)
+                                avans = ProcessHelper.NetsisGetTransferList(item.Date, item.Amount, item.Curr, Direction);
                         }
 
                         if (avans != null && avans.Count > 0)

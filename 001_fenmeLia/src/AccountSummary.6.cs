@@ -50,6 +50,7 @@ namespace fenmeLia
                         // Computed after the code cells are set, so the row object it reads
                         // already carries the new customer code and the cleared bank code.
                         var currencyValues = GetCurrencyValuesFromRow(selectedRow);
+                        if (IsDisposed) return;
                         gridView.SetRowCellValue(rowHandle, "ErpCustomerCode", erpCustomerCode);
                         gridView.SetRowCellValue(rowHandle, "OppositeCurrType", currencyValues.OppositeCurrencyType);
                         gridView.SetRowCellValue(rowHandle, "OppositeCurr", currencyValues.OppositeCurrencyName);
@@ -152,6 +153,7 @@ namespace fenmeLia
 
                     var selectedRow = (NetsisAccountSummaryData)gridView.GetRow(rowHandle);
                     var currencyValues = GetCurrencyValuesFromRow(selectedRow);
+                    if (IsDisposed) return;
                     gridView.SetRowCellValue(rowHandle, "OppositeCurrType", currencyValues.OppositeCurrencyType);
                     gridView.SetRowCellValue(rowHandle, "OppositeCurr", currencyValues.OppositeCurrencyName);
                     gridView.SetRowCellValue(rowHandle, "OppositeCurrAmount", currencyValues.OppositeCurrencyAmount);
@@ -189,7 +191,7 @@ namespace fenmeLia
                 var focusedRow = (NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
 
                 // AccountBankCode must parse as an EhoBanks member. Any other value throws, and
-                // the catch below only logs it, so the user sees nothing.
+                // the catch below logs it and tells the user.
                 var bank = (EhoBanks)Enum.Parse(typeof(EhoBanks), focusedRow.AccountBankCode);
                 if (bank != EhoBanks.KuveytTurk && bank != EhoBanks.YapiKredi && bank != EhoBanks.Emlak)
                 {
@@ -295,9 +297,10 @@ namespace fenmeLia
             }
             catch (Exception ex)
             {
-                // Every failure here, including a bad bank code and a service error, is logged at
-                // Information level only.
-                ProcessHelper.Log.Write(ex.Message, LogStatus.Information, nameof(ViewDekontPdfMenuItem_Click));
+                // Every failure here, including a bad bank code and a service error, is logged as
+                // an error and the user is told.
+                ProcessHelper.Log.Write(ex.Message, LogStatus.Error, nameof(ViewDekontPdfMenuItem_Click));
+                InfoMessage.Show("Dekont görüntüleme sağlanamamaktadır. Lütfen daha sonra tekrar deneyiniz.");
             }
         }
         private void ChangeSlipTypeButton_Click(object sender, EventArgs e)
@@ -483,7 +486,7 @@ namespace fenmeLia
                 // drawn.
                 gridView.UnselectRow(e.RowHandle);
                 e.Appearance.ForeColor = System.Drawing.Color.Gray;
-                e.Appearance.Font = new System.Drawing.Font(this.grdAccountSummary.Font, System.Drawing.FontStyle.Italic);
+                e.Appearance.Font = _italicFont ?? (_italicFont = new System.Drawing.Font(this.grdAccountSummary.Font, System.Drawing.FontStyle.Italic));
             }
             else if (dataStatus == EnumHelper.GetDescription(DataStatus.Invalid))
             {
@@ -506,7 +509,7 @@ namespace fenmeLia
             else if (dataStatus == EnumHelper.GetDescription(DataStatus.Duplicate))
             {
                 e.Appearance.ForeColor = System.Drawing.Color.Gray;
-                e.Appearance.Font = new System.Drawing.Font(this.grdAccountSummary.Font, System.Drawing.FontStyle.Italic);
+                e.Appearance.Font = _italicFont ?? (_italicFont = new System.Drawing.Font(this.grdAccountSummary.Font, System.Drawing.FontStyle.Italic));
             }
         }        
         private void GridView_PrintInitialize(object sender, PrintInitializeEventArgs e)

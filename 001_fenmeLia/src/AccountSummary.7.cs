@@ -36,6 +36,7 @@ namespace fenmeLia
                 {
                     _refreshDashboard();
                     this.Close();
+                    return;
                 }
    
                 _firmSettings = serviceResult.FirmSettings;
@@ -73,6 +74,7 @@ namespace fenmeLia
                 {
                     _refreshDashboard();
                     this.Close();
+                    return;
                 }
                 _bankAccountTransactionResponse = composedResponse?.Transactions;
                 // The rates for the whole min..max transaction time span are fetched once and
@@ -109,8 +111,10 @@ namespace fenmeLia
 
         private void AccountSummary_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // Screen settings are saved before Dispose so the grid layout can still be read.
+            // Screen settings are saved before Dispose so the grid layout can still be read. A
+            // form closed while it works (the session ended) takes its loading screen with it.
             SaveTransactionsScreenSettings();
+            ProcessHelper.LoadingScreen.HideScreen();
             this.Dispose();
         }
 
@@ -272,6 +276,8 @@ namespace fenmeLia
                         return Math.Round(Convert.ToDouble(_exchange.ExchangeRate), 4);
                 }
                 TcmbComposedExchangeRateResponse value = FintechEhoCloudService.GetExchangeRateFromTCMB(_currName, _date);
+                // The form is closed and disposed here; each caller checks IsDisposed before it
+                // writes the rate.
                 if (value.ErrorMessage == "IdmError")
                 {
                     _refreshDashboard();
@@ -310,7 +316,7 @@ namespace fenmeLia
             if (_voucherType != 1)
                 return;
 
-            if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo").ToString()))
+            if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()))
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -363,6 +369,7 @@ namespace fenmeLia
                     // Runs after the codes are written, so the source precedence in
                     // GetCurrencyValuesFromRow sees the new customer and the cleared bank code.
                     var _kurBilgileri = GetCurrencyValuesFromRow(_data);
+                    if (IsDisposed) return;
                     gridView.SetFocusedRowCellValue("OppositeCurrType", _kurBilgileri.OppositeCurrencyType);
                     gridView.SetFocusedRowCellValue("OppositeCurr", _kurBilgileri.OppositeCurrencyName);
                     gridView.SetFocusedRowCellValue("OppositeCurrAmount", _kurBilgileri.OppositeCurrencyAmount);
@@ -383,7 +390,7 @@ namespace fenmeLia
             int ficheType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
 
             // Posted rows and voucher types 8 and 10 never take a bank code.
-            if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo").ToString()) || ficheType == 8 || ficheType == 10)
+            if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()) || ficheType == 8 || ficheType == 10)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -406,6 +413,7 @@ namespace fenmeLia
 
                     NetsisAccountSummaryData _data = (NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
                     var _kurBilgileri = GetCurrencyValuesFromRow(_data);
+                    if (IsDisposed) return;
                     gridView.SetFocusedRowCellValue("OppositeCurrType", _kurBilgileri.OppositeCurrencyType);
                     gridView.SetFocusedRowCellValue("OppositeCurr", _kurBilgileri.OppositeCurrencyName);
                     gridView.SetFocusedRowCellValue("OppositeCurrAmount", _kurBilgileri.OppositeCurrencyAmount);

@@ -40,7 +40,8 @@ namespace fenmeLia
             }
 
             var accountCurrency = row.AccountCurrency;
-            CheckBillForm checkBillForm = new CheckBillForm(row.Type, (TransactionVoucherType)row.VoucherType);
+            // The dialog is released when the method ends, on every return below.
+            using CheckBillForm checkBillForm = new CheckBillForm(row.Type, (TransactionVoucherType)row.VoucherType);
             checkBillForm.ShowDialog();
             foreach (var item in checkBillForm.selectedCheckBills)
             {
@@ -63,11 +64,12 @@ namespace fenmeLia
                 // A check bill in the account's own currency counts with its Amount. Any other
                 // bill counts with DovTutar. The sum must equal the absolute row amount, so an
                 // outgoing (negative) transaction of -1500 matches bills totalling 1500.
-                double sumCbAmounts = checkBillForm.selectedCheckBills.Select(x => accountCurrency == x.Currency ? x.Amount : x.DovTutar).Sum();
+                // The amounts are added as decimals, so 759.65 + 1736.61 + 3.74 equals 2500 exactly.
+                decimal sumCbAmounts = checkBillForm.selectedCheckBills.Select(x => (decimal)(accountCurrency == x.Currency ? x.Amount : x.DovTutar)).Sum();
 
                 // The amount check is skipped when nothing was selected, so a cancelled dialog
                 // never shows this message.
-                if (sumCbAmounts != Math.Abs(row.Amount) && checkBillForm.selectedCheckBills.Count > 0)
+                if (sumCbAmounts != (decimal)Math.Abs(row.Amount) && checkBillForm.selectedCheckBills.Count > 0)
                 {
                     InfoMessage.Show("Hareket tutarı ile Çek/Senet tutarı uyuşmamaktadır.");
                     return;
@@ -89,14 +91,12 @@ namespace fenmeLia
                 // The opposite-currency fields are recomputed from the row only after bills are
                 // assigned.
                 var currencyKeys = GetCurrencyValuesFromRow(row);
+                if (IsDisposed) return;
                 gridView.SetFocusedRowCellValue("OppositeCurrType", currencyKeys.OppositeCurrencyType);
                 gridView.SetFocusedRowCellValue("OppositeCurr", currencyKeys.OppositeCurrencyName);
                 gridView.SetFocusedRowCellValue("OppositeCurrAmount", currencyKeys.OppositeCurrencyAmount);
                 gridView.SetFocusedRowCellValue("OppositeCurrencyCanChange", currencyKeys.OppositeCurrencyCanChange);
             }
-            // selectedCheckBills has already been read above, so the dialog can be released here.
-            checkBillForm.Dispose();
-
             gridView.CloseEditor();
         }
 
@@ -130,6 +130,7 @@ namespace fenmeLia
                     var kur = GetCurrencyValue(
                         row.Date,
                             debt_converted, out UserCurrencyResourceType resourceType);
+                    if (IsDisposed) return;
                     gridView.SetFocusedRowCellValue("OppositeCurrAmount", kur);
                 }
                 else
@@ -146,7 +147,7 @@ namespace fenmeLia
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
             // Slip detail and change actions need an ERP fiche number and are never offered for
             // Türk_Lirası_Kasaları rows.
-            var detailVisible = !string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo").ToString()) && voucherType != (int)TransactionVoucherType.Türk_Lirası_Kasaları;
+            var detailVisible = !string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()) && voucherType != (int)TransactionVoucherType.Türk_Lirası_Kasaları;
             var row = (NetsisAccountSummaryData)gridView.GetFocusedRow();
             // Enum.Parse throws if AccountBankCode is not an EhoBanks member name.
             var ehoBankCode = (EhoBanks)Enum.Parse(typeof(EhoBanks), row.AccountBankCode);
@@ -280,6 +281,7 @@ namespace fenmeLia
                     gridView.SetFocusedRowCellValue("ErpCreditCardNo", crediCardNo);
                     var row = (NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
                     var currencyKeys = GetCurrencyValuesFromRow(row);
+                    if (IsDisposed) return;
                     gridView.SetFocusedRowCellValue("OppositeCurrType", currencyKeys.OppositeCurrencyType);
                     gridView.SetFocusedRowCellValue("OppositeCurr", currencyKeys.OppositeCurrencyName);
                     gridView.SetFocusedRowCellValue("OppositeCurrAmount", currencyKeys.OppositeCurrencyAmount);
@@ -321,6 +323,7 @@ namespace fenmeLia
                     gridView.SetFocusedRowCellValue("ErpSafeDepositCode", selectedSafeDepositCode);
 
                     var currencyKeys = GetCurrencyValuesFromRow(accountSummaryItem);
+                    if (IsDisposed) return;
                     gridView.SetFocusedRowCellValue("OppositeCurrType", currencyKeys.OppositeCurrencyType);
                     gridView.SetFocusedRowCellValue("OppositeCurr", currencyKeys.OppositeCurrencyName);
                     gridView.SetFocusedRowCellValue("OppositeCurrAmount", currencyKeys.OppositeCurrencyAmount);

@@ -510,7 +510,8 @@ namespace fenmeLia
             this.colDekontNo,
             this.colOppositeCurrencyCanChange,
             this.colTransactionSlipSettings,
-            this.colUserDescription});
+            this.colUserDescription,
+            this.colUniqueId});
             this.gridView.GridControl = this.grdAccountSummary;
             this.gridView.HorzScrollVisibility = DevExpress.XtraGrid.Views.Base.ScrollVisibility.Always;
             this.gridView.Name = "gridView";

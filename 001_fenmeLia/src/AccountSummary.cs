@@ -36,6 +36,8 @@ namespace fenmeLia
         private int count;
         /// <summary>The export page header as designed, with its dtStart and dtEnd tokens.</summary>
         private string _rtfPageHeader;
+        /// <summary>The italic font of missing and duplicate rows, made once for all cell paints.</summary>
+        private System.Drawing.Font _italicFont;
         #endregion
         #region Grid Control
 

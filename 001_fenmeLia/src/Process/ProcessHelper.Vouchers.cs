@@ -412,20 +412,20 @@ namespace fenmeLia.Process
         /// <summary>The transfers (BANKALOGTRA) of that day ("yyyy-MM-dd …"), TL amount, currency (ERP number) and direction (1 Havale/EFT, 2 Virman).</summary>
         public static List<NetsisCheckTransferModel> NetsisGetTransferList(string date, double amount, int curr, int direction)
         {
-            object count = Db.ExecuteScalar("SELECT COUNT(*) FROM BANKALOGTRA WHERE " + TransferCondition, new { Date = DayOf(date), Amount = amount, Curr = curr, Direction = direction });
+            object count = Db.ExecuteScalar("SELECT COUNT(*) FROM BANKALOGTRA WHERE " + TransferCondition, new { Date = DayOf(date), Amount = amount, Curr = curr, BankCurr = curr, Direction = direction });
             return Enumerable.Range(0, Int(count)).Select(i => new NetsisCheckTransferModel()).ToList();
         }
 
-        /// <summary>1 + the number of those transfers between the same two accounts (either way round).</summary>
+        /// <summary>1 + the number of those transfers, in the statement's or the bank account's currency, between the same two accounts (either way round).</summary>
         public static int NetsisCheckTransferList(string date, double amount, int curr, int bankCurr, string debitOrCredit, string erpBankCode, string counterCode, int direction)
         {
             object count = Db.ExecuteScalar("SELECT COUNT(*) FROM BANKALOGTRA WHERE " + TransferCondition +
                 " AND ((NETHESKODU = @Own AND KARSIHESKOD = @Other) OR (NETHESKODU = @Other AND KARSIHESKOD = @Own))",
-                new { Date = DayOf(date), Amount = amount, Curr = curr, Direction = direction, Own = counterCode ?? "", Other = erpBankCode ?? "" });
+                new { Date = DayOf(date), Amount = amount, Curr = curr, BankCurr = bankCurr, Direction = direction, Own = counterCode ?? "", Other = erpBankCode ?? "" });
             return 1 + Int(count);
         }
 
-        private const string TransferCondition = "TARIH = @Date AND ABS(TUTAR - @Amount) < 0.005 AND DOVIZTIPI = @Curr AND FISTIPI = @Direction";
+        private const string TransferCondition = "TARIH = @Date AND ABS(TUTAR - @Amount) < 0.005 AND DOVIZTIPI IN (@Curr, @BankCurr) AND FISTIPI = @Direction";
 
         #endregion
 
