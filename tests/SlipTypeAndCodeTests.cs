@@ -240,8 +240,9 @@ public class SlipTypeAndCodeTests : IDisposable
     public void ChequeCell_TakesThePaper_OrRefusesOnCurrencyOrAmount(string account, string id, bool retypedWithRule, string papers, string number, string message)
     {
         Open(account);
+        var erp = new DataAccessHelper(TestEnvironment.DatabaseFile);
         foreach (var (no, amount) in new[] { ("CK5001", 759.65), ("CK5002", 1736.61), ("CK5003", 3.74) })
-            new DataAccessHelper(TestEnvironment.DatabaseFile).ExecuteNonQuery(
+            erp.ExecuteNonQuery(
                 "INSERT INTO CEKSEN VALUES (0, @No, '120.01.001', @Amount, 0, 0, 'TL', 'TL', '2026-12-01', '', 'P2026', 'P01', 'R01', 0)", new { No = no, Amount = amount });
         if (retypedWithRule)
         {
