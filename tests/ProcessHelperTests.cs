@@ -47,18 +47,18 @@ public class ProcessHelperTests
         Assert.False(P.ControlIban(GrnIban, "TL") || P.ControlAccountNo("999", "TL"));
 
         string Bank(string iban, string no, string curr, string desc, T type) => P.GetMatchedBankCodeByIbanOrAccountNo(iban, no, curr, desc, type, "YKB-TL", "0067");
-        Assert.Equal("HALK-TL", Bank(HalkIban, "55555003", "TL", "", T.Remittal));
-        Assert.Equal("ISB-TL", Bank("", "55555003", "TL", "", T.Remittal));
+        Assert.Equal("HALK-TL", Bank(HalkIban, "55555003", "TL", "", T.RemittalOrEft));
+        Assert.Equal("ISB-TL", Bank("", "55555003", "TL", "", T.RemittalOrEft));
         Assert.Equal("HALK-TL", Bank("", "", "TL", "Virman TR33 0001 2000 0000 0044 4400 04", T.Virement));
-        Assert.Equal("", Bank(YkbIban, "", "TL", "", T.Remittal));
+        Assert.Equal("", Bank(YkbIban, "", "TL", "", T.RemittalOrEft));
         Assert.Equal("YKB-TL", Bank(YkbIban, "", "TL", "", T.SafeDeposit));
         Assert.Equal("", Bank(GrnIban, "", "TL", "", T.Virement));
         Assert.Equal("GRN-USD", Bank(GrnIban, "", "USD", "", T.Virement));
 
-        Assert.Equal("120.01.001", P.GetMatchedCustomerCodeByIbanOrAccountNo("TR450001000000000011112222", "33334444", "", T.Remittal));
-        Assert.Equal("120.01.002", P.GetMatchedCustomerCodeByIbanOrAccountNo("TR000000000000000000000000", "33334444", "", T.Remittal));
-        Assert.Equal("120.01.003", P.GetMatchedCustomerCodeByIbanOrAccountNo("", "", "Fatura VKN 3333333333 ödemesi", T.Remittal));
-        Assert.Equal("", P.GetMatchedCustomerCodeByIbanOrAccountNo("", "", "Bilinmeyen gönderen", T.Remittal));
+        Assert.Equal("120.01.001", P.GetMatchedCustomerCodeByIbanOrAccountNo("TR450001000000000011112222", "33334444", "", T.RemittalOrEft));
+        Assert.Equal("120.01.002", P.GetMatchedCustomerCodeByIbanOrAccountNo("TR000000000000000000000000", "33334444", "", T.RemittalOrEft));
+        Assert.Equal("120.01.003", P.GetMatchedCustomerCodeByIbanOrAccountNo("", "", "Fatura VKN 3333333333 ödemesi", T.RemittalOrEft));
+        Assert.Equal("", P.GetMatchedCustomerCodeByIbanOrAccountNo("", "", "Bilinmeyen gönderen", T.RemittalOrEft));
 
         Assert.Equal("102.09.001", P.GetMatchedAccountingCode(HalkIban, "", "TL"));
         Assert.Equal("YKB-TL", P.GetErpFromBnkDebt(YkbIban));

@@ -223,8 +223,8 @@ public class SlipReceiptExportGridTests
 
     [Theory]
     [InlineData("DekontNo", DataStatus.Ready, 1, "TL", "TL", 0, 0, false)]
-    [InlineData("DekontNo", DataStatus.Done, 1, "TL", "TL", 0, 0, true)]
-    [InlineData("DekontNo", DataStatus.Delete, 2, "TL", "TL", 0, 0, true)]
+    [InlineData("DekontNo", DataStatus.Saved, 1, "TL", "TL", 0, 0, true)]
+    [InlineData("DekontNo", DataStatus.NonTransferable, 2, "TL", "TL", 0, 0, true)]
     [InlineData("DekontNo", DataStatus.Missing, 3, "TL", "TL", 0, 0, false)]
     [InlineData("DekontNo", DataStatus.Ready, 6, "TL", "TL", 0, 0, false)]
     [InlineData("DekontNo", DataStatus.Ready, 4, "TL", "TL", 0, 0, true)]

@@ -1,16 +1,12 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Reflection;
 
 namespace eLogoBanking.Common.Utility
 {
     public static class EnumHelper
     {
-        /// <summary>
-        /// The [Description] of the first declared member with the value (aliases share it),
-        /// else that member's name.
-        /// </summary>
+        /// <summary>The [Description] of the member, else its name.</summary>
         public static string GetDescription(Enum value)
         {
             if (value == null)
@@ -18,9 +14,7 @@ namespace eLogoBanking.Common.Utility
                 return "";
             }
             Type type = value.GetType();
-            FieldInfo field = type.GetFields(BindingFlags.Public | BindingFlags.Static)
-                .OrderBy(f => f.MetadataToken)
-                .FirstOrDefault(f => Equals(f.GetValue(null), value));
+            FieldInfo field = type.GetField(value.ToString(), BindingFlags.Public | BindingFlags.Static);
             if (field == null)
             {
                 return value.ToString();

@@ -43,7 +43,7 @@ namespace fenmeLia
                 gridView.Columns["CurrencyRate"].Visible = true;
             else
                 gridView.Columns["CurrencyRate"].Visible = false;
-            // Hidden on every rebind. It is shown again only when a ParaTransferi row is built.
+            // Hidden on every rebind. It is shown again only when a per diem row is built.
             gridView.Columns["BankAccountingCode"].Visible = false;
             foreach (BankAccountTransactionResponse item in bankAccountTransactionResponse)
             {
@@ -77,7 +77,7 @@ namespace fenmeLia
                 var transactionSlipSettings = _firmSettings.SlipSettings?.FirstOrDefault(f => f.Id == item.RuleId);
                 if (!string.IsNullOrWhiteSpace(erpFicheNo))
                 {
-                    if(voucherType == (int)TransactionVoucherType.BankaTransferi || voucherType == (int)TransactionVoucherType.OdemeEmri)
+                    if(voucherType == (int)TransactionVoucherType.RemittalOrEft || voucherType == (int)TransactionVoucherType.Virement)
                     {
                         BankLogTraDetail bankogTraDetail = ProcessHelper.GetBankaLogTra(erpFicheNo);
                         // IslemTipi 1 or 2 makes the counter account a bank code, and 0 makes it a
@@ -116,7 +116,7 @@ namespace fenmeLia
                             currencyRate = Math.Round(bankogTraDetail.Tutar / (double)bankogTraDetail.DOVIZTUTAR, 4);
                         }
                     }
-                    if (voucherType == (int)TransactionVoucherType.Dekont || voucherType == (int)TransactionVoucherType.KrediKarti)
+                    if (voucherType == (int)TransactionVoucherType.BankTransaction || voucherType == (int)TransactionVoucherType.CreditCardSlip)
                     {
                         var dekoTraList = ProcessHelper.GetDekoTra(erpFicheNo);
                         // The first "B" line gives the bank code and the first "M" line the
@@ -128,7 +128,7 @@ namespace fenmeLia
                         erpCreditCardCode = dekoTraList.FirstOrDefault()?.PlasiyerKodu;
                         erpSafeDepositCode = dekoTraList.FirstOrDefault()?.MuhRefKodu;
                         dekontNo = dekoTraList.FirstOrDefault()?.FisNo.ToString();
-                        if (voucherType == (int)TransactionVoucherType.KrediKarti)
+                        if (voucherType == (int)TransactionVoucherType.CreditCardSlip)
                         {
                             creditCardNo = ProcessHelper.GetCreditCardAck(erpFicheNo, item.Id);
                             // When the card text contains a space, only the part before the first
@@ -143,17 +143,17 @@ namespace fenmeLia
                             }
                         }
                     }
-                    if (voucherType == (int)TransactionVoucherType.FaturaTahsilati || voucherType == (int)TransactionVoucherType.FaturaOdemesi)
+                    if (voucherType == (int)TransactionVoucherType.CheckTransaction || voucherType == (int)TransactionVoucherType.BillTransaction)
                     {
-                        // Collection gives 1 for Credit/Alacak and 2 otherwise; payment gives 3 or
+                        // A cheque gives 1 for Credit/Alacak and 2 otherwise; a bill gives 3 or
                         // 4. Odd values read the transfer account and debtor customer codes, even
                         // values the bank code and ScVerilenK.
                         int checkBillType = 1;
-                        if (voucherType == (int)TransactionVoucherType.FaturaTahsilati)
+                        if (voucherType == (int)TransactionVoucherType.CheckTransaction)
                         {
                             checkBillType = (item.Type == "Credit" || item.Type == "Alacak") ? 1 : 2;
                         }
-                        if(voucherType == (int)TransactionVoucherType.FaturaOdemesi)
+                        if(voucherType == (int)TransactionVoucherType.BillTransaction)
                         {
                             checkBillType = (item.Type == "Credit" || item.Type == "Alacak") ? 3 : 4;
                         }
@@ -183,7 +183,7 @@ namespace fenmeLia
                         if(item.CurrencyCode != "TRY" && item.CurrencyCode != "TL")
                             currencyRate = Math.Round(checkBillInformations.FirstOrDefault().DEKTUTAR / checkBillInformations.FirstOrDefault().DEKDOVTUT, 4);
                     }
-                    if (voucherType == (int)TransactionVoucherType.PosDekontu)
+                    if (voucherType == (int)TransactionVoucherType.SafeDeposit)
                     {
                         KasaFisModel kasaFisModel = ProcessHelper.GetSavedSafeDepositColumnsById(item.Id);
                         safeDepositCard = kasaFisModel.KSMAS_KOD;
@@ -199,7 +199,7 @@ namespace fenmeLia
                         var _OppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(oppositeCurrType);
                         oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == _OppositeCurrSiraNo).Value;
                     }
-                    if(voucherType == (int)TransactionVoucherType.ParaTransferi)
+                    if(voucherType == (int)TransactionVoucherType.PerDiem)
                     {
                         PerDiemModel perDiemModel = ProcessHelper.GetSavedPerDiemColumnsById(item.Id, item.Type, item.Time);
                         accountingCode = perDiemModel.AccountingCode;
@@ -210,7 +210,7 @@ namespace fenmeLia
                         {
                             currencyRate = Math.Round((double)perDiemModel.Total / (double)perDiemModel.CurrencyTotal, 4);
                         }
-                        // existsAccountingCode limits this to the first ParaTransferi row.
+                        // existsAccountingCode limits this to the first per diem row.
                         // ForceInitialize makes the grid finish initialising before the column is
                         // shown.
                         if (!existsAccountingCode)
@@ -251,21 +251,21 @@ namespace fenmeLia
                         creditCardNo = transactionSlipSettings.CreditCardNo;
                         safeDepositCard = transactionSlipSettings.SafeDepositCard;
                     }
-                    if (voucherType == (int)TransactionVoucherType.BankaTransferi || voucherType == (int)TransactionVoucherType.OdemeEmri)
+                    if (voucherType == (int)TransactionVoucherType.RemittalOrEft || voucherType == (int)TransactionVoucherType.Virement)
                     {
                         // Looked up only when still empty, by the opposite account together with
                         // the own account's NetHes codes from above.
                         erpBankCode = !string.IsNullOrEmpty(erpBankCode) ? erpBankCode : ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.OppositeIban, item.OppositeAccountNumber, item.CurrencyCode, item.Description, (TransactionVoucherType)voucherType, matchedNetHesCodeByIbanOrAccountNo.NetHesCode, matchedNetHesCodeByIbanOrAccountNo.NetBankCode);
                     }
-                    if (voucherType == (int)TransactionVoucherType.BankaTransferi)
+                    if (voucherType == (int)TransactionVoucherType.RemittalOrEft)
                     {
-                        erpCustomerCode = !string.IsNullOrEmpty(erpCustomerCode) ? erpCustomerCode : ProcessHelper.GetMatchedCustomerCodeByIbanOrAccountNo(item.OppositeIban, item.OppositeAccountNumber, item.Description, TransactionVoucherType.BankaTransferi);
+                        erpCustomerCode = !string.IsNullOrEmpty(erpCustomerCode) ? erpCustomerCode : ProcessHelper.GetMatchedCustomerCodeByIbanOrAccountNo(item.OppositeIban, item.OppositeAccountNumber, item.Description, TransactionVoucherType.RemittalOrEft);
                     }
-                    // A bank transfer keeps either a bank code or a customer code, never both. A
+                    // A remittal/EFT row keeps either a bank code or a customer code, never both. A
                     // customer code from the slip settings wins, then a bank code from the
                     // settings. With no settings at all, the bank code is dropped and the matched
                     // customer code stays.
-                    if (voucherType == (int)TransactionVoucherType.BankaTransferi && !string.IsNullOrEmpty(erpBankCode) && !string.IsNullOrEmpty(erpCustomerCode))
+                    if (voucherType == (int)TransactionVoucherType.RemittalOrEft && !string.IsNullOrEmpty(erpBankCode) && !string.IsNullOrEmpty(erpCustomerCode))
                     {
                         if (transactionSlipSettings?.ErpCustomerCode != null && !string.IsNullOrEmpty(transactionSlipSettings.ErpCustomerCode))
                         {
@@ -280,18 +280,18 @@ namespace fenmeLia
                             erpBankCode = string.Empty;
                         }
                     }
-                    if (voucherType == (int)TransactionVoucherType.FaturaTahsilati || voucherType == (int)TransactionVoucherType.FaturaOdemesi)
+                    if (voucherType == (int)TransactionVoucherType.CheckTransaction || voucherType == (int)TransactionVoucherType.BillTransaction)
                     {
-                        // Same split as checkBillType above, but for identical inputs cekSenType
-                        // is always checkBillType minus one (collection 0/2, payment 1/3).
+                        // Same split as checkBillType above: the customer's paper for Credit/Alacak,
+                        // our own otherwise.
                         TCekSenType cekSenType = TCekSenType.csMCEK;
-                        if (voucherType == (int)TransactionVoucherType.FaturaTahsilati)
+                        if (voucherType == (int)TransactionVoucherType.CheckTransaction)
                         {
-                            cekSenType = (TCekSenType)((item.Type == "Credit" || item.Type == "Alacak") ? 0 : 2);
+                            cekSenType = (item.Type == "Credit" || item.Type == "Alacak") ? TCekSenType.csMCEK : TCekSenType.csBCEK;
                         }
-                        if (voucherType == (int)TransactionVoucherType.FaturaOdemesi)
+                        if (voucherType == (int)TransactionVoucherType.BillTransaction)
                         {
-                            cekSenType = (TCekSenType)((item.Type == "Credit" || item.Type == "Alacak") ? 1 : 3);
+                            cekSenType = (item.Type == "Credit" || item.Type == "Alacak") ? TCekSenType.csMSEN : TCekSenType.csBSEN;
                         }
                         // TRY and YTL are treated as TL so they compare equal to the cheque
                         // currency fields.
@@ -338,28 +338,28 @@ namespace fenmeLia
                             erpSafeDepositCode = !string.IsNullOrEmpty(erpSafeDepositCode) ? erpSafeDepositCode : string.Join(";", checkBills.Select(s => s.MuhRefCode).Distinct().ToList());
                         }
                     }
-                    if (voucherType == (int)TransactionVoucherType.PosDekontu)
+                    if (voucherType == (int)TransactionVoucherType.SafeDeposit)
                     {
-                        erpBankCode = !string.IsNullOrEmpty(erpBankCode) ? erpBankCode : ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.AccountIban, item.AccountNumber, item.AccountCurrency, item.Description, TransactionVoucherType.PosDekontu, matchedNetHesCodeByIbanOrAccountNo.NetHesCode, matchedNetHesCodeByIbanOrAccountNo.NetBankCode);
+                        erpBankCode = !string.IsNullOrEmpty(erpBankCode) ? erpBankCode : ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.AccountIban, item.AccountNumber, item.AccountCurrency, item.Description, TransactionVoucherType.SafeDeposit, matchedNetHesCodeByIbanOrAccountNo.NetHesCode, matchedNetHesCodeByIbanOrAccountNo.NetBankCode);
                     }
                     else
                     {
-                        // A safe deposit card taken from the settings is kept only for POS rows.
+                        // A safe deposit card taken from the settings is kept only for safe deposit rows.
                         safeDepositCard = string.Empty;
                     }
                     // For the other types, the dekont number is the bank document number cut to 15
                     // characters. A 20-character number keeps its first 15; a null stays null.
-                    if (voucherType != (int)TransactionVoucherType.FaturaOdemesi && voucherType != (int)TransactionVoucherType.FaturaTahsilati && voucherType != (int)TransactionVoucherType.PosDekontu && voucherType != (int)TransactionVoucherType.ParaTransferi)
+                    if (voucherType != (int)TransactionVoucherType.BillTransaction && voucherType != (int)TransactionVoucherType.CheckTransaction && voucherType != (int)TransactionVoucherType.SafeDeposit && voucherType != (int)TransactionVoucherType.PerDiem)
                     {
                         dekontNo = item.DocumetNumber?.Length > 15 ? item.DocumetNumber.Substring(0, 15) : item.DocumetNumber;
                     }
-                    // For POS, bank transfer and payment order rows, a bank code takes precedence
+                    // For safe deposit, remittal/EFT and virement rows, a bank code takes precedence
                     // over a customer code, so any customer code still present is cleared here.
-                    if (!string.IsNullOrEmpty(erpBankCode) && (voucherType == (int)TransactionVoucherType.PosDekontu || voucherType == (int)TransactionVoucherType.BankaTransferi || voucherType == (int)TransactionVoucherType.OdemeEmri))
+                    if (!string.IsNullOrEmpty(erpBankCode) && (voucherType == (int)TransactionVoucherType.SafeDeposit || voucherType == (int)TransactionVoucherType.RemittalOrEft || voucherType == (int)TransactionVoucherType.Virement))
                     {
                         erpCustomerCode = string.Empty;
                     }
-                    if (voucherType == (int)TransactionVoucherType.ParaTransferi)
+                    if (voucherType == (int)TransactionVoucherType.PerDiem)
                     {
                         // The bank's own accounting code always comes from the own account. The
                         // counter accounting code is looked up only when the settings gave none.
@@ -377,18 +377,18 @@ namespace fenmeLia
                     {
                         bankAccountingCode = string.Empty;
                     }
-                    if (!string.IsNullOrEmpty(erpCustomerCode) && voucherType == (int)TransactionVoucherType.BankaTransferi) 
+                    if (!string.IsNullOrEmpty(erpCustomerCode) && voucherType == (int)TransactionVoucherType.RemittalOrEft) 
                     { 
                         erpBankCode = string.Empty;
                     }
                     // Settings values are dropped when the voucher type does not use them: a card
-                    // number only for KrediKarti, an accounting code only for ParaTransferi,
-                    // Dekont and KrediKarti.
-                    if (!string.IsNullOrEmpty(creditCardNo) && voucherType != (int)TransactionVoucherType.KrediKarti)
+                    // number only for credit card slips, an accounting code only for per diem,
+                    // bank transaction and credit card slips.
+                    if (!string.IsNullOrEmpty(creditCardNo) && voucherType != (int)TransactionVoucherType.CreditCardSlip)
                     {
                         creditCardNo = string.Empty;
                     }
-                    if (!string.IsNullOrEmpty(accountingCode) && voucherType != (int)TransactionVoucherType.ParaTransferi && voucherType != (int)TransactionVoucherType.Dekont && voucherType != (int)TransactionVoucherType.KrediKarti) 
+                    if (!string.IsNullOrEmpty(accountingCode) && voucherType != (int)TransactionVoucherType.PerDiem && voucherType != (int)TransactionVoucherType.BankTransaction && voucherType != (int)TransactionVoucherType.CreditCardSlip) 
                     { 
                         accountingCode = string.Empty; 
                     }

@@ -146,8 +146,8 @@ namespace fenmeLia
             changeSlipTypeMenuItem.Enabled = gridView.SelectedRowsCount != 0;
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
             // Slip detail and change actions need an ERP fiche number and are never offered for
-            // Türk_Lirası_Kasaları rows.
-            var detailVisible = !string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()) && voucherType != (int)TransactionVoucherType.Türk_Lirası_Kasaları;
+            // safe deposit rows.
+            var detailVisible = !string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()) && voucherType != (int)TransactionVoucherType.SafeDeposit;
             var row = (NetsisAccountSummaryData)gridView.GetFocusedRow();
             // Enum.Parse throws if AccountBankCode is not an EhoBanks member name.
             var ehoBankCode = (EhoBanks)Enum.Parse(typeof(EhoBanks), row.AccountBankCode);
@@ -175,24 +175,24 @@ namespace fenmeLia
                 else
                     allNonTransferable = false;
 
-                if (!cv.IsNonTransferable && cv.VoucherType == (int)TransactionVoucherType.Havale)
+                if (!cv.IsNonTransferable && cv.VoucherType == (int)TransactionVoucherType.RemittalOrEft)
                 {
                     setAllCustomerCodeMenuItem.Enabled = true;
                     setAllBankCodeMenuItem.Enabled = true;
                     setAllBankCodeForHavaleEftMenuItem.Enabled = true;
                 }
-                if (!cv.IsNonTransferable && cv.VoucherType == (int)TransactionVoucherType.Transfer)
+                if (!cv.IsNonTransferable && cv.VoucherType == (int)TransactionVoucherType.Virement)
                 {
                     setAllBankCodeMenuItem.Enabled = true;
                     setAllBankCodeForTransferMenuItem.Enabled = true;
                 }
-                if (!cv.IsNonTransferable && (cv.VoucherType == (int)TransactionVoucherType.Masraf || cv.VoucherType == (int)TransactionVoucherType.CreditCardDekont || cv.VoucherType == (int)TransactionVoucherType.ChangedSlipType))
+                if (!cv.IsNonTransferable && (cv.VoucherType == (int)TransactionVoucherType.BankTransaction || cv.VoucherType == (int)TransactionVoucherType.CreditCardSlip || cv.VoucherType == (int)TransactionVoucherType.PerDiem))
                 {
                     setAllAccountingCodeMenuItem.Enabled = true;
                 }
-                // Project codes can be bulk-set for any row except CheckBill and CreditCardSlip,
+                // Project codes can be bulk-set for any row except CheckTransaction and CreditCardSlip,
                 // whether it is transferable or not.
-                if (cv.VoucherType != (int)TransactionVoucherType.CheckBill && cv.VoucherType != (int)TransactionVoucherType.CreditCardSlip)
+                if (cv.VoucherType != (int)TransactionVoucherType.CheckTransaction && cv.VoucherType != (int)TransactionVoucherType.CreditCardSlip)
                 {
                     setAllProjectCodeMenuItem.Enabled = true;
                 }
@@ -226,9 +226,9 @@ namespace fenmeLia
         {
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
             // These voucher types match the ones that enable the bulk accounting-code menu.
-            if (voucherType != Convert.ToInt32(TransactionVoucherType.Masraf) &&
-                voucherType != Convert.ToInt32(TransactionVoucherType.CreditCardDekont) &&
-                voucherType != Convert.ToInt32(TransactionVoucherType.ChangedSlipType))
+            if (voucherType != Convert.ToInt32(TransactionVoucherType.BankTransaction) &&
+                voucherType != Convert.ToInt32(TransactionVoucherType.CreditCardSlip) &&
+                voucherType != Convert.ToInt32(TransactionVoucherType.PerDiem))
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -249,8 +249,8 @@ namespace fenmeLia
         private void GetBankAccountingCodeRepoItemButtonEdit_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
-            // Only ChangedSlipType rows carry a bank accounting code.
-            if (voucherType != Convert.ToInt32(TransactionVoucherType.ChangedSlipType))
+            // Only per diem rows carry a bank accounting code.
+            if (voucherType != Convert.ToInt32(TransactionVoucherType.PerDiem))
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -295,13 +295,13 @@ namespace fenmeLia
             var accountSummaryItem = (NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
 
             // Delete clears the safe code for any voucher type. Selection opens only for
-            // Türk_Lirası_Kasaları rows.
+            // safe deposit rows.
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
             {
                 gridView.SetFocusedRowCellValue("ErpSafeDepositCode", string.Empty);
             }
             else
-            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Türk_Lirası_Kasaları)
+            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.SafeDeposit)
             {
                 // The lookup filter always contains "0". The account's converted currency number
                 // is appended only for a non-zero currency, giving "0" or "0,<n>". First throws if
@@ -335,16 +335,16 @@ namespace fenmeLia
         private void GridView_ShowingEditor(object sender, CancelEventArgs e)
         {
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
-            // Rows in Done or Delete status are read-only. The checks below only ever set Cancel
+            // Rows in Saved or NonTransferable status are read-only. The checks below only ever set Cancel
             // to true, so none of them can reopen such a row.
-            if (gridView.GetFocusedRowCellValue("Status")?.ToString() == EnumHelper.GetDescription(DataStatus.Done) || gridView.GetFocusedRowCellValue("Status")?.ToString() == EnumHelper.GetDescription(DataStatus.Delete))
+            if (gridView.GetFocusedRowCellValue("Status")?.ToString() == EnumHelper.GetDescription(DataStatus.Saved) || gridView.GetFocusedRowCellValue("Status")?.ToString() == EnumHelper.GetDescription(DataStatus.NonTransferable))
                 e.Cancel = true;
             //Aşağıdaki voucherlerde dekontno düzenlenebilir olmalı !
             if (gridView.FocusedColumn.FieldName == "DekontNo")
-                if (voucherType != (int)TransactionVoucherType.Havale &&
-                    voucherType != (int)TransactionVoucherType.Transfer &&
-                    voucherType != (int)TransactionVoucherType.Masraf &&
-                    voucherType != (int)TransactionVoucherType.CreditCardDekont)
+                if (voucherType != (int)TransactionVoucherType.RemittalOrEft &&
+                    voucherType != (int)TransactionVoucherType.Virement &&
+                    voucherType != (int)TransactionVoucherType.BankTransaction &&
+                    voucherType != (int)TransactionVoucherType.CreditCardSlip)
                     e.Cancel = true;
             // OppositeCurrAmount stays read-only when OppositeCurrType is "0", when the opposite
             // currency equals the row currency, or when the voucher type is not 1 or 2.
@@ -401,12 +401,12 @@ namespace fenmeLia
             {
                 dataRow = (NetsisAccountSummaryData)gridView.GetRow(index);
                 // Only rows without an ERP fiche number that are still transferable are changed.
-                // Each one is marked Delete and stored right away.
+                // Each one is marked NonTransferable and stored right away.
                 if (string.IsNullOrEmpty(dataRow.ErpFicheNo) && dataRow.IsNonTransferable == false)
                 {
                     dataRow.IsNonTransferable = true;
-                    dataRow.Status = EnumHelper.GetDescription(DataStatus.Delete);
-                    ProcessHelper.VoucherTypeTable.InsertTable(dataRow.UniqueId, dataRow.VoucherType, (int)DataStatus.Delete, false, 0, "");
+                    dataRow.Status = EnumHelper.GetDescription(DataStatus.NonTransferable);
+                    ProcessHelper.VoucherTypeTable.InsertTable(dataRow.UniqueId, dataRow.VoucherType, (int)DataStatus.NonTransferable, false, 0, "");
                     gridView.RefreshRow(index);
                     counter += 1;
                 }

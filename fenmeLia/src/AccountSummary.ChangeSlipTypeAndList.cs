@@ -46,16 +46,16 @@ namespace fenmeLia
                 foreach (int selectedIndex in this.gridView.GetSelectedRows())
                 {
                     var accountSummary = (NetsisAccountSummaryData)gridView.GetRow(selectedIndex);
-                    // Credit rows are skipped when the type picked in the dialog is PersonalPos.
-                    if (accountSummary.DebitOrCredit == "A" && changeSlipTypeVM.SlipType == TransactionVoucherType.PersonalPos)
+                    // Credit rows are skipped when the type picked in the dialog is CreditCardSlip.
+                    if (accountSummary.DebitOrCredit == "A" && changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip)
                     {
                         continue;
                     }
 
                     string dataStatus = gridView.GetRowCellValue(selectedIndex, "ErpFicheNo")?.ToString();
-                    // Rows that already carry an ERP fiche number or are Registered are never
+                    // Rows that already carry an ERP fiche number or are NonTransferable are never
                     // retyped.
-                    if (!string.IsNullOrEmpty(dataStatus) || gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.Registered))
+                    if (!string.IsNullOrEmpty(dataStatus) || gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.NonTransferable))
                     {
                         continue;
                     }
@@ -88,16 +88,16 @@ namespace fenmeLia
                         ChangeSlipTypeToCheckBill(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.BillTransaction);
                         break;
 
-                    case TransactionVoucherType.PersonalPos:
-                        ChangeSlipTypeToCreditCard(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.PersonalPos);
+                    case TransactionVoucherType.CreditCardSlip:
+                        ChangeSlipTypeToCreditCard(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.CreditCardSlip);
                         break;
 
-                    case TransactionVoucherType.BankPos:
-                        ChangeSlipTypeToSafeDeposit(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.BankPos);
+                    case TransactionVoucherType.SafeDeposit:
+                        ChangeSlipTypeToSafeDeposit(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.SafeDeposit);
                         break;
 
-                    case TransactionVoucherType.DayWages:
-                        ChangeSlipTypeToPerDiem(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.DayWages);
+                    case TransactionVoucherType.PerDiem:
+                        ChangeSlipTypeToPerDiem(accountSummaryData, accountSumIndexNumbers, TransactionVoucherType.PerDiem);
                         break;
                 }
 
@@ -221,11 +221,11 @@ namespace fenmeLia
                             this.gridView.RefreshRowCell(accountSumIndexNumbers[count], this.gridView.Columns["CurrencyRate"]);
                         }
 
-                        // When the type picked in the dialog is BankPos, RemittalOrEft or
+                        // When the type picked in the dialog is SafeDeposit, RemittalOrEft or
                         // Virement, the bank code takes precedence over the customer code. The row object is cleared as well as the local,
                         // because the grid write below falls back to account.ErpCustomerCode when
                         // the local is empty.
-                        if (!string.IsNullOrEmpty(erpBankCode) && (changeSlipTypeVM.SlipType == TransactionVoucherType.BankPos || changeSlipTypeVM.SlipType == TransactionVoucherType.RemittalOrEft || changeSlipTypeVM.SlipType == TransactionVoucherType.Virement))
+                        if (!string.IsNullOrEmpty(erpBankCode) && (changeSlipTypeVM.SlipType == TransactionVoucherType.SafeDeposit || changeSlipTypeVM.SlipType == TransactionVoucherType.RemittalOrEft || changeSlipTypeVM.SlipType == TransactionVoucherType.Virement))
                         {
                             erpCustomerCode = string.Empty;
                             account.ErpCustomerCode = string.Empty;
@@ -260,10 +260,10 @@ namespace fenmeLia
                 int rowHandle = 0;
                 bool visibleOffsetColumns = false;
                 // With the filter cleared, this scans every row, not only the selected ones. The
-                // bank accounting code column is shown if any row is DayWages.
+                // bank accounting code column is shown if any row is PerDiem.
                 while (this.gridView.IsValidRowHandle(rowHandle))
                 {
-                    if (Convert.ToInt32(this.gridView.GetRowCellValue(rowHandle, "VoucherType")) == (int)TransactionVoucherType.DayWages)
+                    if (Convert.ToInt32(this.gridView.GetRowCellValue(rowHandle, "VoucherType")) == (int)TransactionVoucherType.PerDiem)
                     {
                         visibleOffsetColumns = true;
                     }
@@ -276,16 +276,16 @@ namespace fenmeLia
                 }
                 else this.colBankAccountingCode.Visible = false;
 
-                // When the slip type is not PersonalPos, both counts are 0. They equal
+                // When the slip type is not CreditCardSlip, both counts are 0. They equal
                 // accountSummaryData.Count only for an empty list. With an empty list both flags
                 // are true, and the success message still shows.
-                bool isAllCredit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.PersonalPos && x.DebitOrCredit == "B").Count == accountSummaryData.Count;
-                bool isAllDebit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.PersonalPos && x.DebitOrCredit == "A").Count == accountSummaryData.Count;
+                bool isAllCredit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip && x.DebitOrCredit == "B").Count == accountSummaryData.Count;
+                bool isAllDebit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip && x.DebitOrCredit == "A").Count == accountSummaryData.Count;
                 string message = string.Empty;
 
-                // PersonalPos with only "B" rows gives the full success message, and only "A" rows
+                // CreditCardSlip with only "B" rows gives the full success message, and only "A" rows
                 // gives no message. A mix gives the message that names only the changed rows.
-                if (changeSlipTypeVM.SlipType != TransactionVoucherType.PersonalPos || isAllCredit)
+                if (changeSlipTypeVM.SlipType != TransactionVoucherType.CreditCardSlip || isAllCredit)
                     message = "Seçilen kayıtların fiş türü başarıyla değiştirilmiştir.";
                 else if (isAllDebit)
                     message = string.Empty;
@@ -374,7 +374,7 @@ namespace fenmeLia
             // to DataRowCount - 1.
             for (int i = 0; i < this.gridView.DataRowCount; i++)
             {
-                if (this.gridView.GetRowCellValue(i, "Status")?.ToString() == EnumHelper.GetDescription(DataStatus.RegistrationReady))
+                if (this.gridView.GetRowCellValue(i, "Status")?.ToString() == EnumHelper.GetDescription(DataStatus.Ready))
                 {
                     this.gridView.SelectRow(i);
                 }
@@ -386,7 +386,7 @@ namespace fenmeLia
             bool isActive = false;
             foreach (int selectedIndex in this.gridView.GetSelectedRows())
             {
-                if (this.gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.RegistrationReady))
+                if (this.gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.Ready))
                 {
                     isActive = true;
                     break;
@@ -440,12 +440,12 @@ namespace fenmeLia
                 this.gridView.SetRowCellValue(e.RowHandle, "Status",
                     GetSummaryStatusText(voucherType, erpBankCode, erpCustomerCode, erpCheckBillNo,
                         erpAccountingCode, erpCreditCardNo, erpSafeDepositCode, projectCode, plasiyerCode,
-                        accountingReferenceCode, out missingField, dataStatus == (int)DataStatus.Registered, sum
+                        accountingReferenceCode, out missingField, dataStatus == (int)DataStatus.NonTransferable, sum
                     , sumBankAccountingCode));
 
                 this.gridView.SetRowCellValue(e.RowHandle, "MissingField", missingField);
 
-                // Status may have moved into or out of RegistrationReady, so the save button is
+                // Status may have moved into or out of Ready, so the save button is
                 // re-evaluated.
                 EnableSaveButton();
             }

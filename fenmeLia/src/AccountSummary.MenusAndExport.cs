@@ -37,9 +37,9 @@ namespace fenmeLia
                     var voucherType = Convert.ToInt32(gridView.GetRowCellValue(rowHandle, "VoucherType"));
                     var selectedRow = (NetsisAccountSummaryData)gridView.GetRow(rowHandle);
 
-                    if (voucherType == ((int)TransactionVoucherType.EFT))
+                    if (voucherType == ((int)TransactionVoucherType.RemittalOrEft))
                     {
-                        // Only EFT rows take a customer code. Setting it clears the bank code,
+                        // Only remittal/EFT rows take a customer code. Setting it clears the bank code,
                         // just as SetAllBankCode clears the customer code, so a row holds one or
                         // the other.
                         gridView.SetRowCellValue(rowHandle, "ErpCustomerCode", erpCustomerCode);
@@ -101,7 +101,7 @@ namespace fenmeLia
 
                     // Cheque and bill rows never receive a project code; every other selected row
                     // is overwritten.
-                    if (voucherType != (int)TransactionVoucherType.Cheque && voucherType != (int)TransactionVoucherType.Bill)
+                    if (voucherType != (int)TransactionVoucherType.CheckTransaction && voucherType != (int)TransactionVoucherType.BillTransaction)
                     {
                         gridView.SetRowCellValue(rowHandle, "ProjectCode", erpProjectCode);
                     }
@@ -115,12 +115,12 @@ namespace fenmeLia
         {
             var selectedRow = (NetsisAccountSummaryData)gridView.GetFocusedRow();
             // The lookup is filtered by the focused row's NetHesCode, but the chosen code is
-            // written to every selected EFT row.
-            var erpBankCode = ProcessHelper.GetErpBankCodeFromLookUp(selectedRow.NetHesCode, (int)TransactionVoucherType.EFT);
+            // written to every selected remittal/EFT row.
+            var erpBankCode = ProcessHelper.GetErpBankCodeFromLookUp(selectedRow.NetHesCode, (int)TransactionVoucherType.RemittalOrEft);
 
             if (!string.IsNullOrEmpty(erpBankCode))
             {
-                SetAllBankCode(erpBankCode, TransactionVoucherType.EFT);
+                SetAllBankCode(erpBankCode, TransactionVoucherType.RemittalOrEft);
             }
         }
         private void setAllBankCodeForVirmanMenuItem_Click(object sender, EventArgs e)
@@ -173,9 +173,9 @@ namespace fenmeLia
                     // This is a direct unbox, so the cell must hold a boxed int. Any other type
                     // throws, unlike the Convert.ToInt32 calls in the other handlers.
                     var voucherType = (int)gridView.GetRowCellValue(rowHandle, "VoucherType");
-                    // Only BSMV, credit card slip and per diem rows take an accounting code; other
+                    // Only bank transaction, credit card slip and per diem rows take an accounting code; other
                     // selected rows are left unchanged.
-                    if (voucherType == (int)TransactionVoucherType.BSMV || voucherType == (int)TransactionVoucherType.CreditCardSlip || voucherType == (int)TransactionVoucherType.PerDiem)
+                    if (voucherType == (int)TransactionVoucherType.BankTransaction || voucherType == (int)TransactionVoucherType.CreditCardSlip || voucherType == (int)TransactionVoucherType.PerDiem)
                     {
                         gridView.SetRowCellValue(rowHandle, "AccountingCode", accountingCode);
                     }
@@ -305,7 +305,7 @@ namespace fenmeLia
         }
         private void ChangeSlipTypeButton_Click(object sender, EventArgs e)
         {
-            ChangeSlipType(TransactionVoucherType.EFT);
+            ChangeSlipType(TransactionVoucherType.RemittalOrEft);
         }
         private void VirementSlipMenuItem_Click(object sender, EventArgs e)
         {
@@ -320,19 +320,19 @@ namespace fenmeLia
         /// </summary>
         private void RemittalOrEftSlipMenuItem_Click(object sender, EventArgs e)
         {
-            ChangeSlipType(TransactionVoucherType.EFT);
+            ChangeSlipType(TransactionVoucherType.RemittalOrEft);
         }
         private void BankSlipMenuItem_Click(object sender, EventArgs e)
         {
-            ChangeSlipType(TransactionVoucherType.BSMV);
+            ChangeSlipType(TransactionVoucherType.BankTransaction);
         }
         private void CheckSlipMenuItem_Click(object sender, EventArgs e)
         {
-            ChangeSlipType(TransactionVoucherType.Cheque);
+            ChangeSlipType(TransactionVoucherType.CheckTransaction);
         }
         private void BillSlipMenuItem_Click(object sender, EventArgs e)
         {
-            ChangeSlipType(TransactionVoucherType.Bill);
+            ChangeSlipType(TransactionVoucherType.BillTransaction);
         }
         private void SafeDepositSlipMenuItem_Click(object sender, EventArgs e)
         {

@@ -42,9 +42,9 @@ namespace fenmeLia
             foreach (var i in selectedRowIndexes)
             {
                 var data = (NetsisAccountSummaryData)gridView.GetRow(i);
-                // Only rows whose status text equals the description of Kaydedilebilir are
+                // Only rows whose status text equals the description of Ready are
                 // processed. Every other selected row is skipped silently.
-                if (data.Status == EnumHelper.GetDescription(DataStatus.Kaydedilebilir))
+                if (data.Status == EnumHelper.GetDescription(DataStatus.Ready))
                 {
                     // The grid row handle is kept so results can be written back to the right row
                     // after filtering and grouping.
@@ -59,12 +59,12 @@ namespace fenmeLia
                 return;
             }
 
-            // Index 0 turns grouping on. Bank entry rows, journal rows and salary rows on the "B"
-            // side are grouped by account, voucher type and calendar day, and each group becomes
-            // one voucher. Salary rows on any other side are still processed one by one below.
+            // Index 0 turns grouping on. Bank transaction rows, per diem rows and credit card rows on
+            // the "B" side are grouped by account, voucher type and calendar day, and each group
+            // becomes one voucher. Credit card rows on any other side are still processed one by one below.
             if (comboAsGrouping.SelectedIndex == 0)
             {
-                var otherAccountTransactionNetsisAccountSummaryData = seLogoBanking.Where(w => w.VoucherType == (int)TransactionVoucherType.Banka_Giris_Cikis_Fisi || w.VoucherType == (int)TransactionVoucherType.Yevmiye_Fisi || (w.VoucherType == (int)TransactionVoucherType.Maas && w.DebitOrCredit == "B"))
+                var otherAccountTransactionNetsisAccountSummaryData = seLogoBanking.Where(w => w.VoucherType == (int)TransactionVoucherType.BankTransaction || w.VoucherType == (int)TransactionVoucherType.PerDiem || (w.VoucherType == (int)TransactionVoucherType.CreditCardSlip && w.DebitOrCredit == "B"))
                                                                                                                             .GroupBy(g => new { g.AccountId, g.VoucherType, Date = g.Date.Date })
                                                                                                                             .Select(s => new { VoucherType = s.Key.VoucherType, Datas = s.ToList() })
                                                                                                                             .ToList();
@@ -87,7 +87,7 @@ namespace fenmeLia
                         var transactionResult = string.Empty;
                         // All rows in a group share one voucher type because it is part of the
                         // key, so the first row decides which voucher is built.
-                        if (groupedItem.Datas.FirstOrDefault().VoucherType == (int)TransactionVoucherType.Yevmiye_Fisi)
+                        if (groupedItem.Datas.FirstOrDefault().VoucherType == (int)TransactionVoucherType.PerDiem)
                             transactionResult = ProcessHelper.YevmiyeFisiOlustur(groupedItem.Datas);
                         else
                             transactionResult = ProcessHelper.BankaBorcAlacakFisiOlustur(groupedItem.Datas);
@@ -129,7 +129,7 @@ namespace fenmeLia
 
                 // Grouped rows are removed here whether or not they succeeded, so FisOlustur never
                 // processes them a second time.
-                seLogoBanking.RemoveAll(w => w.VoucherType == (int)TransactionVoucherType.Banka_Giris_Cikis_Fisi || w.VoucherType == (int)TransactionVoucherType.Yevmiye_Fisi || (w.VoucherType == (int)TransactionVoucherType.Maas && w.DebitOrCredit == "B"));
+                seLogoBanking.RemoveAll(w => w.VoucherType == (int)TransactionVoucherType.BankTransaction || w.VoucherType == (int)TransactionVoucherType.PerDiem || (w.VoucherType == (int)TransactionVoucherType.CreditCardSlip && w.DebitOrCredit == "B"));
 
                 transactionSuccess += FisOlustur(seLogoBanking);
 
@@ -177,7 +177,7 @@ namespace fenmeLia
                 var errorMessage = BeforeSave(deger);
                 if (string.IsNullOrEmpty(errorMessage))
                 {
-                    if (deger.VoucherType == (int)TransactionVoucherType.Havale || deger.VoucherType == (int)TransactionVoucherType.Eft)
+                    if (deger.VoucherType == (int)TransactionVoucherType.RemittalOrEft || deger.VoucherType == (int)TransactionVoucherType.Virement)
                     {
                         if (deger.CustomerCodeManual)
                             ProcessHelper.UpdateCustomerCard(deger);
@@ -190,8 +190,8 @@ namespace fenmeLia
                         // as it is.
                         var amount = statu == "B" ? Convert.ToDouble(deger.Amount.ToString().Remove(0, 1)) : deger.Amount;
                         var curr = ProcessHelper.GetNetsisCurrencyNumber((int)Enum.Parse(typeof(LogoApp.Enums.CurrencyType), deger.Currency));
-                        // An EFT queries with direction 2, and a Havale with direction 1.
-                        var Direction = deger.VoucherType == (int)TransactionVoucherType.Eft ? 2 : 1;
+                        // A virement queries with direction 2, and a remittal/EFT with direction 1.
+                        var Direction = deger.VoucherType == (int)TransactionVoucherType.Virement ? 2 : 1;
 
                         var bankaKodObj = ProcessHelper.GetBnkHesSabitDetailFromBankCode(deger.ErpBankCode);
                         var karsiKod = ProcessHelper.GetErpFromBnkDebt(deger.DebtorIban);
@@ -257,8 +257,8 @@ namespace fenmeLia
                                     // it is not written as an error either.
                                     dialogVirmanNo = true;
                                     deger.IsNonTransferable = true;
-                                    deger.Status = EnumHelper.GetDescription(DataStatus.Aktarilamaz);
-                                    ProcessHelper.VoucherTypeTable.InsertTable(deger.UniqueId, deger.VoucherType, (int)TransactionStatus.isNotSent, false, 0, "");
+                                    deger.Status = EnumHelper.GetDescription(DataStatus.NonTransferable);
+                                    ProcessHelper.VoucherTypeTable.InsertTable(deger.UniqueId, deger.VoucherType, (int)TransactionStatus.NotSent, false, 0, "");
                                     gridView.RefreshRow(deger.SelectedIndex);
                                 }
                             }
@@ -275,19 +275,19 @@ namespace fenmeLia
                             transactionResult = ProcessHelper.HavaleEftVirmanFisiOlustur(deger);
                         }
                     }
-                    else if (deger.VoucherType == (int)TransactionVoucherType.Banka_Giris_Cikis_Fisi || deger.VoucherType == (int)TransactionVoucherType.Maas)
+                    else if (deger.VoucherType == (int)TransactionVoucherType.BankTransaction || deger.VoucherType == (int)TransactionVoucherType.CreditCardSlip)
                     {
                         transactionResult = ProcessHelper.BankaBorcAlacakFisiOlustur(new List<NetsisAccountSummaryData> { deger });
                     }
-                    else if (deger.VoucherType == (int)TransactionVoucherType.Cek || deger.VoucherType == (int)TransactionVoucherType.Senet)
+                    else if (deger.VoucherType == (int)TransactionVoucherType.CheckTransaction || deger.VoucherType == (int)TransactionVoucherType.BillTransaction)
                     {
                         transactionResult = ProcessHelper.CekSenetFisiOlustur(deger);
                     }
-                    else if (deger.VoucherType == (int)TransactionVoucherType.Kasa)
+                    else if (deger.VoucherType == (int)TransactionVoucherType.SafeDeposit)
                     {
                         transactionResult = ProcessHelper.KasaFisiOlustur(deger);
                     }
-                    else if (deger.VoucherType == (int)TransactionVoucherType.Yevmiye_Fisi)
+                    else if (deger.VoucherType == (int)TransactionVoucherType.PerDiem)
                     {
                         transactionResult = ProcessHelper.YevmiyeFisiOlustur(new List<NetsisAccountSummaryData> { deger });
                     }
@@ -317,17 +317,17 @@ namespace fenmeLia
         {
             ProcessHelper.VoucherTypeTable.InsertTable(accountSummaryItem.UniqueId, accountSummaryItem.VoucherType, (int)TransactionStatus.Sent);
             accountSummaryItem.ErpFicheNo = ProcessHelper.GetFicheNoByUniqueId(accountSummaryItem.UniqueId, (TransactionVoucherType)accountSummaryItem.VoucherType, (TransactionVoucherType)accountSummaryItem.VoucherType, accountSummaryItem.DebitOrCredit, accountSummaryItem.Date);
-            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Cek || accountSummaryItem.VoucherType == (int)TransactionVoucherType.Senet)
+            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.CheckTransaction || accountSummaryItem.VoucherType == (int)TransactionVoucherType.BillTransaction)
             {
                 SetCheckBillColumns(accountSummaryItem.UniqueId, accountSummaryItem.SelectedIndex, accountSummaryItem.DebitOrCredit, accountSummaryItem.VoucherType);
             }
-            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Havale || accountSummaryItem.VoucherType == (int)TransactionVoucherType.Eft)
+            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.RemittalOrEft || accountSummaryItem.VoucherType == (int)TransactionVoucherType.Virement)
             {
-                if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Eft)
+                if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Virement)
                 {
-                    // For an EFT with the setting on, the bank card is updated only when there is
+                    // For a virement with the setting on, the bank card is updated only when there is
                     // no receiver IBAN and the bank code was not entered manually. With the
-                    // setting off, and for every Havale, it is updated only when the bank code was
+                    // setting off, and for every remittal/EFT, it is updated only when the bank code was
                     // entered manually.
                     var value = _firmSettings.NotificationSettings.IsTransferFicheErpBankCodeUpdate;
                     if (value)
@@ -352,7 +352,7 @@ namespace fenmeLia
             //hesap ekstresi gridviewdaki ilgili alanlara aktarım sonundakı bilgiler setleniyor..
             gridView.SetRowCellValue(accountSummaryItem.SelectedIndex, "ErpFicheNo", accountSummaryItem.ErpFicheNo);
             gridView.SetRowCellValue(accountSummaryItem.SelectedIndex, "TransactionResult", "Aktarım Yapıldı");
-            gridView.SetRowCellValue(accountSummaryItem.SelectedIndex, "Status", EnumHelper.GetDescription(DataStatus.Aktarildi));
+            gridView.SetRowCellValue(accountSummaryItem.SelectedIndex, "Status", EnumHelper.GetDescription(DataStatus.Saved));
 
 
             // The general explanation is chosen in this order: the row's own value, then the group
@@ -389,7 +389,7 @@ namespace fenmeLia
 
             // Cheque and bill rows skip the project, accounting reference and salesperson checks
             // that apply when those columns are visible.
-            if (accountSummaryItem.VoucherType != (int)TransactionVoucherType.Cek && accountSummaryItem.VoucherType != (int)TransactionVoucherType.Senet)
+            if (accountSummaryItem.VoucherType != (int)TransactionVoucherType.CheckTransaction && accountSummaryItem.VoucherType != (int)TransactionVoucherType.BillTransaction)
             {
                 if (colProjectCode.Visible && string.IsNullOrEmpty(accountSummaryItem.ProjectCode))
                 {
@@ -402,46 +402,46 @@ namespace fenmeLia
                 }
 
                 if (colPlasiyerCode.Visible && string.IsNullOrEmpty(accountSummaryItem.PlasiyerCode)
-                    && accountSummaryItem.VoucherType != (int)TransactionVoucherType.Yevmiye_Fisi)
+                    && accountSummaryItem.VoucherType != (int)TransactionVoucherType.PerDiem)
                 {
                     return "Plasiyer uygulaması açık olduğundan, her kayıt için plasiyer kodu seçimi zorunludur!";
                 }
             }
 
-            // Only the first voucher-type rule that matches is checked. A Havale needs either a
-            // customer code or a bank code, while an EFT needs the bank code.
-            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Havale && string.IsNullOrEmpty(accountSummaryItem.ErpCustomerCode) && string.IsNullOrEmpty(accountSummaryItem.ErpBankCode))
+            // Only the first voucher-type rule that matches is checked. A remittal/EFT needs either a
+            // customer code or a bank code, while a virement needs the bank code.
+            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.RemittalOrEft && string.IsNullOrEmpty(accountSummaryItem.ErpCustomerCode) && string.IsNullOrEmpty(accountSummaryItem.ErpBankCode))
             {
                 return "ERP Cari Hesap bilgisi veya ERP Banka Kodu bilgisi zorunludur.";
             }
-            else if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Eft && string.IsNullOrEmpty(accountSummaryItem.ErpBankCode))
+            else if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Virement && string.IsNullOrEmpty(accountSummaryItem.ErpBankCode))
             {
                 return "ERP Banka Kodu bilgisi zorunludur.";
             }
-            else if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Yevmiye_Fisi && string.IsNullOrEmpty(accountSummaryItem.BankAccountingCode))
+            else if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.PerDiem && string.IsNullOrEmpty(accountSummaryItem.BankAccountingCode))
             {
                 return "Banka Muhasebe Kodu bilgisi zorunludur.";
             }
-            else if ((accountSummaryItem.VoucherType == (int)TransactionVoucherType.Banka_Giris_Cikis_Fisi || accountSummaryItem.VoucherType == (int)TransactionVoucherType.Yevmiye_Fisi) && string.IsNullOrEmpty(accountSummaryItem.AccountingCode))
+            else if ((accountSummaryItem.VoucherType == (int)TransactionVoucherType.BankTransaction || accountSummaryItem.VoucherType == (int)TransactionVoucherType.PerDiem) && string.IsNullOrEmpty(accountSummaryItem.AccountingCode))
             {
                 return "ERP Muhasebe Kodu bilgisi zorunludur.";
             }
-            else if ((accountSummaryItem.VoucherType == (int)TransactionVoucherType.Banka_Giris_Cikis_Fisi ||
-                        accountSummaryItem.VoucherType == (int)TransactionVoucherType.Cek ||
-                        accountSummaryItem.VoucherType == (int)TransactionVoucherType.Senet ||
-                        accountSummaryItem.VoucherType == (int)TransactionVoucherType.Maas) &&
+            else if ((accountSummaryItem.VoucherType == (int)TransactionVoucherType.BankTransaction ||
+                        accountSummaryItem.VoucherType == (int)TransactionVoucherType.CheckTransaction ||
+                        accountSummaryItem.VoucherType == (int)TransactionVoucherType.BillTransaction ||
+                        accountSummaryItem.VoucherType == (int)TransactionVoucherType.CreditCardSlip) &&
                         string.IsNullOrEmpty(accountSummaryItem.DekontSeriNo))
             {
                 return "Dekont Seri No bilgisi zorunludur. Lütfen Online Hesap Özeti Uygulaması -> Kural Tanımları ekranından doldurunuz.";
             }
-            else if ((accountSummaryItem.VoucherType == (int)TransactionVoucherType.Cek || accountSummaryItem.VoucherType == (int)TransactionVoucherType.Senet) && string.IsNullOrEmpty(accountSummaryItem.ErpCheckBillNo))
+            else if ((accountSummaryItem.VoucherType == (int)TransactionVoucherType.CheckTransaction || accountSummaryItem.VoucherType == (int)TransactionVoucherType.BillTransaction) && string.IsNullOrEmpty(accountSummaryItem.ErpCheckBillNo))
             {
                 return "ERP Çek/Senet No bilgisi zorunludur.";
             }
 
-            // For salary rows, a code is required whenever the row's slip settings define that
+            // For credit card rows, a code is required whenever the row's slip settings define that
             // code, whatever the column visibility.
-            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.Maas)
+            if (accountSummaryItem.VoucherType == (int)TransactionVoucherType.CreditCardSlip)
             {
                 if (!string.IsNullOrEmpty(accountSummaryItem.TransactionSlipSettings?.AccountingReferenceCode)
                     && string.IsNullOrEmpty(accountSummaryItem?.MuhRefCode))
@@ -471,11 +471,11 @@ namespace fenmeLia
             // "Credit", "Alacak" and "A" are all read as credit. Any other voucher type stays at
             // 1.
             int checkBillTip = 1;
-            if (voucherType == (int)TransactionVoucherType.Cek)
+            if (voucherType == (int)TransactionVoucherType.CheckTransaction)
             {
                 checkBillTip = debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A" ? 1 : 2;
             }
-            if (voucherType == (int)TransactionVoucherType.Senet)
+            if (voucherType == (int)TransactionVoucherType.BillTransaction)
             {
                 checkBillTip = debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A" ? 3 : 4;
             }

@@ -26,17 +26,17 @@ namespace fenmeLia
         /// <summary>
         /// Returns the display text of a DataStatus value and reports, through MissingField, the
         /// names of the required fields that are empty. Voucher types without a branch below never
-        /// set isComplete, so they always come back Incomplete; the later checks can only lower the
+        /// set isComplete, so they always come back Missing; the later checks can only lower the
         /// result, never raise it.
         /// </summary>
         public  string GetSummaryStatusText(int voucherType, string erpBankCode, string erpCustomerCode, string erpCheckBillNo, string accountingCode, string creditcardNo, string erpSafeDepositCode, string projeKod, string PlasiyerCode, string muhRefKod, out string MissingField, bool isNonTransferable, NetsisAccountSummaryData netsisAccountSummaryData, string bankAccountingCode)
         {
             var isComplete = false;
             MissingField = "";
-            // A non-transferable row is Waiting no matter what codes it has, and MissingField
+            // A non-transferable row is NonTransferable no matter what codes it has, and MissingField
             // stays empty.
             if (isNonTransferable)
-                return EnumHelper.GetDescription(DataStatus.Waiting);
+                return EnumHelper.GetDescription(DataStatus.NonTransferable);
 
             var type = (TransactionVoucherType)voucherType;
             if (type == TransactionVoucherType.Virement)
@@ -45,9 +45,9 @@ namespace fenmeLia
                 if (string.IsNullOrEmpty(erpBankCode))
                     MissingField = "ErpBankCode";
             }
-            else if (type == TransactionVoucherType.Remittal)
+            else if (type == TransactionVoucherType.RemittalOrEft)
             {
-                // Either code is enough for Remittal. MissingField is only filled when both are
+                // Either code is enough for RemittalOrEft. MissingField is only filled when both are
                 // empty, which gives "ErpCustomerCode,ErpBankCode".
                 isComplete = !string.IsNullOrEmpty(erpCustomerCode) || !string.IsNullOrEmpty(erpBankCode);
                 if (!isComplete)
@@ -59,14 +59,14 @@ namespace fenmeLia
                 }
 
             }
-            else if (type == TransactionVoucherType.CheckCollection || type == TransactionVoucherType.CheckPayment)
+            else if (type == TransactionVoucherType.CheckTransaction || type == TransactionVoucherType.BillTransaction)
             {
                 isComplete = !string.IsNullOrEmpty(erpCheckBillNo);
                 if (string.IsNullOrEmpty(erpCheckBillNo))
                     MissingField = "ErpCheckBillNo";
 
             }
-            else if (type == TransactionVoucherType.BankTransaction || type == TransactionVoucherType.PerDiemBank)
+            else if (type == TransactionVoucherType.BankTransaction || type == TransactionVoucherType.CreditCardSlip)
             {
                 isComplete = !string.IsNullOrEmpty(accountingCode);
                 if (string.IsNullOrEmpty(accountingCode))
@@ -80,7 +80,7 @@ namespace fenmeLia
                     MissingField = "ErpSafeDepositCode";
 
             }
-            else if (type == TransactionVoucherType.BankExpense)
+            else if (type == TransactionVoucherType.PerDiem)
             {
                 isComplete = !string.IsNullOrEmpty(accountingCode) && !string.IsNullOrEmpty(bankAccountingCode);
 
@@ -95,7 +95,7 @@ namespace fenmeLia
 
             // Cheque rows skip these extra checks. A check applies only while its grid column is
             // visible, so hiding a column changes which rows count as complete.
-            if (type != TransactionVoucherType.CheckCollection && type != TransactionVoucherType.CheckPayment)
+            if (type != TransactionVoucherType.CheckTransaction && type != TransactionVoucherType.BillTransaction)
             {
                 // These names are always added with a leading comma. A Virement row with a bank
                 // code but no project gives ",ProjectCode"; one missing both gives
@@ -106,9 +106,9 @@ namespace fenmeLia
                     MissingField = MissingField + ",ProjectCode";
                 }
 
-                // PlasiyerCode is not required for BankExpense rows, even when its column is
+                // PlasiyerCode is not required for PerDiem rows, even when its column is
                 // shown.
-                if (colPlasiyerCode.Visible && string.IsNullOrEmpty(PlasiyerCode) && type != TransactionVoucherType.BankExpense)
+                if (colPlasiyerCode.Visible && string.IsNullOrEmpty(PlasiyerCode) && type != TransactionVoucherType.PerDiem)
                 {
                     isComplete = false;
                     MissingField = MissingField + ",PlasiyerCode";
@@ -122,10 +122,10 @@ namespace fenmeLia
                 }
             }
 
-            // netsisAccountSummaryData is dereferenced here for Remittal and Virement rows. The
+            // netsisAccountSummaryData is dereferenced here for RemittalOrEft and Virement rows. The
             // opposite amount is required only when OppositeCurrType is nonzero, no amount is set,
             // and OppositeCurr differs from Currency.
-            if ((type == TransactionVoucherType.Remittal || type == TransactionVoucherType.Virement) &&
+            if ((type == TransactionVoucherType.RemittalOrEft || type == TransactionVoucherType.Virement) &&
                 netsisAccountSummaryData.OppositeCurrType != 0 && !netsisAccountSummaryData.OppositeCurrAmount.HasValue
                     && netsisAccountSummaryData.OppositeCurr != netsisAccountSummaryData.Currency)
             {
@@ -134,8 +134,8 @@ namespace fenmeLia
             }
 
             return isComplete
-                ? EnumHelper.GetDescription(DataStatus.Complete)
-                : EnumHelper.GetDescription(DataStatus.Incomplete);
+                ? EnumHelper.GetDescription(DataStatus.Ready)
+                : EnumHelper.GetDescription(DataStatus.Missing);
 
         }
 
@@ -149,20 +149,20 @@ namespace fenmeLia
             foreach (var item in accountSummaries)
             {
                 item.HasVoucherTypeChanged = true;
-                item.VoucherType = (int)TransactionVoucherType.Remittal;
+                item.VoucherType = (int)TransactionVoucherType.RemittalOrEft;
                 item.ErpBankCode = string.Empty;
                 item.ErpCustomerCode = string.Empty;
                 // Keeps a DekontNo the user already has and falls back to BankDekontNo only when
                 // it is empty.
                 item.DekontNo = string.IsNullOrEmpty(item.DekontNo) ? item.BankDekontNo : item.DekontNo;
                 item.ErpCheckBillNo = string.Empty;
-                string customerCode = ProcessHelper.GetMatchedCustomerCodeByIbanOrAccountNo(item.ReceiverIban, item.ReceiverAccountNo, item.Description, TransactionVoucherType.Remittal);
-                string bankCode = ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.ReceiverIban, item.ReceiverAccountNo, item.Currency, item.Description, TransactionVoucherType.Remittal, item.NetHesCode, item.NetBankCode);
-                // Incomplete only when neither lookup matched; the item's codes then stay empty
+                string customerCode = ProcessHelper.GetMatchedCustomerCodeByIbanOrAccountNo(item.ReceiverIban, item.ReceiverAccountNo, item.Description, TransactionVoucherType.RemittalOrEft);
+                string bankCode = ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.ReceiverIban, item.ReceiverAccountNo, item.Currency, item.Description, TransactionVoucherType.RemittalOrEft, item.NetHesCode, item.NetBankCode);
+                // Missing only when neither lookup matched; the item's codes then stay empty
                 // from the clearing above.
                 if (String.IsNullOrEmpty(customerCode) && String.IsNullOrEmpty(bankCode))
                 {
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Incomplete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Missing));
                 }
                 else
                 {
@@ -174,7 +174,7 @@ namespace fenmeLia
                             : bankCode;
                     item.ErpCustomerCode = customerCode;
                     item.ErpBankCode = bankCode;
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Complete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Ready));
                 }
                 gridView.SetRowCellValue(indexNumbers[i], "VoucherType", item.VoucherType);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpBankCode", item.ErpBankCode);
@@ -195,7 +195,7 @@ namespace fenmeLia
         }
 
         /// <summary>
-        /// Virement uses the bank lookup only. The row is Complete exactly when a bank code is
+        /// Virement uses the bank lookup only. The row is Ready exactly when a bank code is
         /// found; project and other column checks are not applied here.
         /// </summary>
         private void ChangeSlipTypeToVirement(IEnumerable<NetsisAccountSummaryData> accountSummaries, List<int> indexNumbers)
@@ -212,12 +212,12 @@ namespace fenmeLia
                 string bankCode = ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.ReceiverIban, item.ReceiverAccountNo, item.Currency, item.Description, TransactionVoucherType.Virement, item.NetHesCode, item.NetBankCode);
                 if (string.IsNullOrEmpty(bankCode))
                 {
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Incomplete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Missing));
                 }
                 else
                 {
                     item.ErpBankCode = bankCode;
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Complete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Ready));
                 }
                 gridView.SetRowCellValue(indexNumbers[i], "VoucherType", item.VoucherType);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpBankCode", item.ErpBankCode);
@@ -235,7 +235,7 @@ namespace fenmeLia
         }
 
         /// <summary>
-        /// Switches rows to the bank slip without any code lookup. Status is set to Incomplete here,
+        /// Switches rows to the bank slip without any code lookup. Status is set to Missing here,
         /// since both accounting code cells are emptied and the bank slip needs the accounting code.
         /// </summary>
         private void ChangeSlipTypeToBank(IEnumerable<NetsisAccountSummaryData> accountSummaries, List<int> indexNumbers)
@@ -254,7 +254,7 @@ namespace fenmeLia
                 gridView.SetRowCellValue(indexNumbers[i], "VoucherType", item.VoucherType);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpCreditCardNo", string.Empty);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpSafeDepositCode", string.Empty);
-                gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Incomplete));
+                gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Missing));
                 gridView.SetRowCellValue(indexNumbers[i], "DekontNo", item.DekontNo);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpCheckBillNo", item.ErpCheckBillNo);
                 gridView.SetRowCellValue(indexNumbers[i], "BankAccountingCode", string.Empty);
@@ -277,17 +277,17 @@ namespace fenmeLia
                 item.VoucherType = (int)voucherType;
                 // Voucher types other than the two cheque types keep this default close type.
                 var netsisCheckCloseType = TCekSenType.csMCEK;
-                if (voucherType == TransactionVoucherType.CheckCollection)
+                if (voucherType == TransactionVoucherType.CheckTransaction)
                 {
                     // Either of the two Type literals selects the first close type; any other
                     // value selects the second.
-                    netsisCheckCloseType = (item.Type == "Credit" || item.Type == "Alacak") ? TCekSenType.csMCEK : TCekSenType.csMCEK2;
+                    netsisCheckCloseType = (item.Type == "Credit" || item.Type == "Alacak") ? TCekSenType.csMCEK : TCekSenType.csBCEK;
                 }
-                if (voucherType == TransactionVoucherType.CheckPayment)
+                if (voucherType == TransactionVoucherType.BillTransaction)
                 {
                     netsisCheckCloseType = (item.Type == "Credit" || item.Type == "Alacak")
-                        ? TCekSenType.csCSEN1
-                        : TCekSenType.csCSEN2;
+                        ? TCekSenType.csMSEN
+                        : TCekSenType.csBSEN;
                 }
 
                 var checkBills = ProcessHelper.GetErpChecksByDescription(item.Description, netsisCheckCloseType);
@@ -362,14 +362,14 @@ namespace fenmeLia
                 item.ErpBankCode = ProcessHelper.GetMatchedBankCodeByIbanOrAccountNo(item.AccountIban, item.AccountNumber, item.AccountCurrency, item.Description, TransactionVoucherType.SafeDeposit, item.NetHesCode, item.NetBankCode);
                 item.ErpCheckBillNo = string.Empty;
                 // The existing ErpSafeDepositCode is kept and decides the status: empty gives
-                // Incomplete, otherwise Complete.
+                // Missing, otherwise Ready.
                 if (string.IsNullOrEmpty(item.ErpSafeDepositCode))
                 {
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Incomplete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Missing));
                 }
                 else
                 {
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Complete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Ready));
                 }
 
                 gridView.SetRowCellValue(indexNumbers[i], "VoucherType", item.VoucherType);
@@ -389,7 +389,7 @@ namespace fenmeLia
 
         /// <summary>
         /// BankAccountingCode is matched from the row's own account and AccountingCode from the
-        /// receiver, both with AccountCurrency. The row is Complete only when both are found.
+        /// receiver, both with AccountCurrency. The row is Ready only when both are found.
         /// </summary>
         private void ChangeSlipTypeToPerDiem(List<NetsisAccountSummaryData> accountSummaries, List<int> indexNumbers, TransactionVoucherType voucherType)
         {
@@ -402,11 +402,11 @@ namespace fenmeLia
                 item.AccountingCode = ProcessHelper.GetMatchedAccountingCode(item.ReceiverIban, item.ReceiverAccountNo, item.AccountCurrency);
                 if (string.IsNullOrEmpty(item.AccountingCode) || string.IsNullOrEmpty(item.BankAccountingCode))
                 {
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Incomplete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Missing));
                 }
                 else
                 {
-                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Complete));
+                    gridView.SetRowCellValue(indexNumbers[i], "Status", EnumHelper.GetDescription(DataStatus.Ready));
                 }
 
                 gridView.SetRowCellValue(indexNumbers[i], "VoucherType", item.VoucherType);

@@ -24,8 +24,7 @@ namespace fenmeLia
 
         public ChangeSlipTypeForm(TransactionVoucherType voucherType)
         {
-            // One entry per value; aliases share a value.
-            slipTypes = Enum.GetValues(typeof(TransactionVoucherType)).Cast<TransactionVoucherType>().Distinct().OrderBy(x => (int)x).ToList();
+            slipTypes = Enum.GetValues(typeof(TransactionVoucherType)).Cast<TransactionVoucherType>().ToList();
 
             Text = "Fiş Türü Değiştir";
             FormBorderStyle = FormBorderStyle.FixedDialog;

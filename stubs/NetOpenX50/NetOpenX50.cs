@@ -3,17 +3,13 @@ namespace NetOpenX50
 {
     /// <summary>
     /// Kind of cheque/bill: M = a customer's paper we hold, B = our own; CEK = cheque, SEN = bill.
-    /// csMCEK2, csCSEN1 and csCSEN2 are aliases.
     /// </summary>
     public enum TCekSenType
     {
         csMCEK = 0,
         csMSEN = 1,
         csBCEK = 2,
-        csBSEN = 3,
-        csMCEK2 = 2,
-        csCSEN1 = 1,
-        csCSEN2 = 3
+        csBSEN = 3
     }
 
     /// <summary>A money document of the ERP (only aliased by the plug-in).</summary>

@@ -4,7 +4,7 @@ namespace eLogoBanking.Common.Models.Enums
     public enum TransactionStatus
     {
         Sent = 5,
-        isNotSent = 6
+        NotSent = 6
     }
 
     /// <summary>Severity of a log line; lower is more severe.</summary>
