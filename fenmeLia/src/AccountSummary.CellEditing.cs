@@ -25,7 +25,7 @@ namespace fenmeLia
             var row = (NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
             // Check-bill selection applies only to voucher types 4 and 5. For every other row even
             // the Delete button does nothing.
-            if (row.VoucherType != 4 && row.VoucherType != 5)
+            if (row.VoucherType != (int)TransactionVoucherType.CheckTransaction && row.VoucherType != (int)TransactionVoucherType.BillTransaction)
                 return;
             // Delete clears the bill numbers together with the codes copied from the bills, and
             // sets the row back to Missing.
@@ -226,9 +226,9 @@ namespace fenmeLia
         {
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
             // These voucher types match the ones that enable the bulk accounting-code menu.
-            if (voucherType != Convert.ToInt32(TransactionVoucherType.BankTransaction) &&
-                voucherType != Convert.ToInt32(TransactionVoucherType.CreditCardSlip) &&
-                voucherType != Convert.ToInt32(TransactionVoucherType.PerDiem))
+            if (voucherType != (int)TransactionVoucherType.BankTransaction &&
+                voucherType != (int)TransactionVoucherType.CreditCardSlip &&
+                voucherType != (int)TransactionVoucherType.PerDiem)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -250,7 +250,7 @@ namespace fenmeLia
         {
             var voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
             // Only per diem rows carry a bank accounting code.
-            if (voucherType != Convert.ToInt32(TransactionVoucherType.PerDiem))
+            if (voucherType != (int)TransactionVoucherType.PerDiem)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -273,7 +273,7 @@ namespace fenmeLia
             // voucher type 6.
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
                 gridView.SetFocusedRowCellValue("ErpCreditCardNo", string.Empty);
-            else if (voucherType == 6)
+            else if (voucherType == (int)TransactionVoucherType.CreditCardSlip)
             {
                 string crediCardNo = ProcessHelper.GetCreditCardNoFromLookUp();
                 if (!string.IsNullOrEmpty(crediCardNo))
@@ -351,7 +351,7 @@ namespace fenmeLia
             if (gridView.FocusedColumn.FieldName == "OppositeCurrAmount")
                 if (gridView.GetFocusedRowCellValue("OppositeCurrType").ToString() == "0")
                     e.Cancel = true;
-            int[] voucherTypes = { 1, 2 };
+            int[] voucherTypes = { (int)TransactionVoucherType.RemittalOrEft, (int)TransactionVoucherType.Virement };
             if (gridView.FocusedColumn.FieldName == "OppositeCurrAmount")
                 if (gridView.GetFocusedRowCellValue("Currency").ToString() == gridView.GetFocusedRowCellValue("OppositeCurr").ToString() || !voucherTypes.Contains(voucherType))
                     e.Cancel = true;

@@ -3,6 +3,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using eLogoBanking.Common.Models;
+using eLogoBanking.Common.Models.Enums;
 using eLogoBanking.Common.Services;
 using eLogoBanking.Common.Utility;
 using fenmeLia.Models;
@@ -185,7 +186,7 @@ namespace fenmeLia
                 var _ekNo = netsisAccountSummaryData.ErpCheckBillNo.Split(';');
                 // VoucherType 4 looks up the check tables, any other type the bill tables.
                 // DebitOrCredit "A" picks the M table, anything else the B table.
-                if (netsisAccountSummaryData.VoucherType == 4)
+                if (netsisAccountSummaryData.VoucherType == (int)TransactionVoucherType.CheckTransaction)
                 {
                     if (netsisAccountSummaryData.DebitOrCredit == "A")
                         _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csMCEK, _ekNo[0]);
@@ -230,7 +231,7 @@ namespace fenmeLia
             // by the row-currency lookup.
             if (currencyKeys.OppositeCurrencyType != 0 && currencyKeys.CurrencyType != currencyKeys.OppositeCurrencyType)
             {
-                if(netsisAccountSummaryData.VoucherType == 2 || netsisAccountSummaryData.VoucherType == 1)
+                if(netsisAccountSummaryData.VoucherType == (int)TransactionVoucherType.Virement || netsisAccountSummaryData.VoucherType == (int)TransactionVoucherType.RemittalOrEft)
                 {
                     currencyKeys.OppositeCurrencyAmount = GetCurrencyValue(netsisAccountSummaryData.Date, currencyKeys.OppositeCurrencyType, out UserCurrencyResourceType oppositeCurrencyResourceType);
                     currencyKeys.userCurrencyResourceType = oppositeCurrencyResourceType;
@@ -313,7 +314,7 @@ namespace fenmeLia
 
             // Customer codes can be assigned only to voucher type 1, and only while the row has no
             // ERP fiche number.
-            if (_voucherType != 1)
+            if (_voucherType != (int)TransactionVoucherType.RemittalOrEft)
                 return;
 
             if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()))
@@ -390,13 +391,13 @@ namespace fenmeLia
             int ficheType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
 
             // Posted rows and voucher types 8 and 10 never take a bank code.
-            if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()) || ficheType == 8 || ficheType == 10)
+            if (!string.IsNullOrEmpty(gridView.GetFocusedRowCellValue("ErpFicheNo")?.ToString()) || ficheType == 8 || ficheType == (int)TransactionVoucherType.PerDiem)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
                 gridView.SetFocusedRowCellValue("ErpBankCode", string.Empty);
 
-            else if (ficheType == 3 || ficheType == 4 || ficheType == 5 || ficheType == 6)
+            else if (ficheType == (int)TransactionVoucherType.BankTransaction || ficheType == (int)TransactionVoucherType.CheckTransaction || ficheType == (int)TransactionVoucherType.BillTransaction || ficheType == (int)TransactionVoucherType.CreditCardSlip)
                 return;
 
             else
@@ -427,7 +428,7 @@ namespace fenmeLia
             int _voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
 
             // Project codes are locked for voucher types 4 and 5.
-            if (_voucherType == 4 || _voucherType == 5)
+            if (_voucherType == (int)TransactionVoucherType.CheckTransaction || _voucherType == (int)TransactionVoucherType.BillTransaction)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -450,7 +451,7 @@ namespace fenmeLia
             int _voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
 
             // Accounting reference codes are locked for voucher types 4 and 5.
-            if (_voucherType == 4 || _voucherType == 5)
+            if (_voucherType == (int)TransactionVoucherType.CheckTransaction || _voucherType == (int)TransactionVoucherType.BillTransaction)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
@@ -473,7 +474,7 @@ namespace fenmeLia
             int _voucherType = Convert.ToInt32(gridView.GetFocusedRowCellValue("VoucherType"));
 
             // Salesperson codes are locked for voucher types 4, 5 and 10.
-            if (_voucherType == 4 || _voucherType == 5 || _voucherType == 10)
+            if (_voucherType == (int)TransactionVoucherType.CheckTransaction || _voucherType == (int)TransactionVoucherType.BillTransaction || _voucherType == (int)TransactionVoucherType.PerDiem)
                 return;
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)

@@ -168,14 +168,14 @@ namespace fenmeLia.Process
         {
             try
             {
-                if (row.VoucherType != 1 && row.VoucherType != 2)
+                if (row.VoucherType != (int)TransactionVoucherType.RemittalOrEft && row.VoucherType != (int)TransactionVoucherType.Virement)
                     return "Havale/EFT/Virman fişi için fiş tipi hatalı.";
                 string error = CheckOwnAccount(row);
                 if (error != "")
                     return error;
                 int islemTipi;
                 string counterCode;
-                if (row.VoucherType == 1 && !string.IsNullOrEmpty(row.ErpCustomerCode))
+                if (row.VoucherType == (int)TransactionVoucherType.RemittalOrEft && !string.IsNullOrEmpty(row.ErpCustomerCode))
                 {
                     if (!Exists("CARISABIT", "CARI_KOD", row.ErpCustomerCode))
                         return "ERP Cari Hesap kodu bulunamadı: " + row.ErpCustomerCode;
@@ -191,7 +191,7 @@ namespace fenmeLia.Process
                 }
                 else
                 {
-                    return row.VoucherType == 2 ? "ERP Banka Kodu bilgisi zorunludur." : "ERP Cari Hesap bilgisi veya ERP Banka Kodu bilgisi zorunludur.";
+                    return row.VoucherType == (int)TransactionVoucherType.Virement ? "ERP Banka Kodu bilgisi zorunludur." : "ERP Cari Hesap bilgisi veya ERP Banka Kodu bilgisi zorunludur.";
                 }
                 error = RowAmounts(row, out int currency, out double tl, out double foreign);
                 if (error != "")
@@ -241,7 +241,7 @@ namespace fenmeLia.Process
                     string error = CheckOwnAccount(row);
                     if (error == "")
                         error = CheckAccountingCode(row.AccountingCode, "ERP Muhasebe Kodu");
-                    if (error == "" && row.VoucherType == 6 && !string.IsNullOrEmpty(row.ErpCreditCardNo) && !Exists("KREDIKARTI", "KARTNO", row.ErpCreditCardNo))
+                    if (error == "" && row.VoucherType == (int)TransactionVoucherType.CreditCardSlip && !string.IsNullOrEmpty(row.ErpCreditCardNo) && !Exists("KREDIKARTI", "KARTNO", row.ErpCreditCardNo))
                         error = "ERP Kredi Kartı bulunamadı: " + row.ErpCreditCardNo;
                     if (error == "")
                         error = RowAmounts(row, out _, out _, out _);
@@ -263,7 +263,7 @@ namespace fenmeLia.Process
                             {
                                 Id = row.UniqueId, FisNo = ficheNo, Line = ++line, Date = Day(row.Date), Text = Explanation(row, rows), Type = row.VoucherType, CM = cm,
                                 Code = cm == "B" ? row.NetHesCode : row.AccountingCode, BA = (cm == "B") == incoming ? "B" : "A", Tl = tl, Currency = currency,
-                                Foreign = foreign, Card = cm == "M" && row.VoucherType == 6 ? row.ErpCreditCardNo : "", SeriNo = row.DekontSeriNo,
+                                Foreign = foreign, Card = cm == "M" && row.VoucherType == (int)TransactionVoucherType.CreditCardSlip ? row.ErpCreditCardNo : "", SeriNo = row.DekontSeriNo,
                                 DekontNo = row.DekontNo, Project = row.ProjectCode, Plasiyer = row.PlasiyerCode, MuhRef = row.MuhRefCode
                             });
                     }
@@ -281,10 +281,10 @@ namespace fenmeLia.Process
         {
             try
             {
-                if (row.VoucherType != 4 && row.VoucherType != 5)
+                if (row.VoucherType != (int)TransactionVoucherType.CheckTransaction && row.VoucherType != (int)TransactionVoucherType.BillTransaction)
                     return "Çek/Senet fişi için fiş tipi hatalı.";
                 bool incoming = row.DebitOrCredit == "A";
-                TCekSenType cekSenType = row.VoucherType == 4 ? (incoming ? TCekSenType.csMCEK : TCekSenType.csBCEK) : (incoming ? TCekSenType.csMSEN : TCekSenType.csBSEN);
+                TCekSenType cekSenType = row.VoucherType == (int)TransactionVoucherType.CheckTransaction ? (incoming ? TCekSenType.csMCEK : TCekSenType.csBCEK) : (incoming ? TCekSenType.csMSEN : TCekSenType.csBSEN);
                 var numbers = (row.ErpCheckBillNo ?? "").Split(';').Select(s => s.Trim()).Where(s => s != "").Distinct().ToList();
                 if (numbers.Count == 0)
                     return "ERP Çek/Senet No bilgisi zorunludur.";
@@ -434,13 +434,13 @@ namespace fenmeLia.Process
         /// <summary>The voucher table of a voucher type; null for an unknown type.</summary>
         private static string VoucherTable(int voucherType)
         {
-            switch (voucherType)
+            switch ((TransactionVoucherType)voucherType)
             {
-                case 1: case 2: return "BANKALOGTRA";
-                case 3: case 6: return "DEKOTRA";
-                case 4: case 5: return "CEKSENDEKONT";
-                case 7: return "KASAFIS";
-                case 10: return "YEVMIYE";
+                case TransactionVoucherType.RemittalOrEft: case TransactionVoucherType.Virement: return "BANKALOGTRA";
+                case TransactionVoucherType.BankTransaction: case TransactionVoucherType.CreditCardSlip: return "DEKOTRA";
+                case TransactionVoucherType.CheckTransaction: case TransactionVoucherType.BillTransaction: return "CEKSENDEKONT";
+                case TransactionVoucherType.SafeDeposit: return "KASAFIS";
+                case TransactionVoucherType.PerDiem: return "YEVMIYE";
                 default: return null;
             }
         }
