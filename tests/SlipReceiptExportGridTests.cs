@@ -47,7 +47,7 @@ public class SlipReceiptExportGridTests
         Assert.NotEmpty(fiche);
 
         var menu = H.Get<ContextMenuStrip>(form, "contextMenuStrip1");
-        var inspect = H.Get<ToolStripMenuItem>(form, "ficInceleToolStripMenuItem");
+        var inspect = H.Get<ToolStripMenuItem>(form, "fisInceleToolStripMenuItem");
         var change = H.Get<ToolStripMenuItem>(form, "fisDegistirToolStripMenuItem");
         view.FocusedRowHandle = unsaved;
         H.Call(form, "contextMenuStrip1_Opening", menu, new CancelEventArgs());

@@ -59,9 +59,9 @@ namespace fenmeLia
                 bool nonTransferable = ProcessHelper.VoucherTypeTable.GetVoucherStatus(item.Id) == (int)DataStatus.NonTransferable;
                 string erpBankCode = string.Empty;
                 string erpCustomerCode = string.Empty;
-                string erpCreditCardCode = string.Empty;
-                string checkedBillNo = string.Empty;
-                string erpSafeDepositCode = string.Empty;
+                string plasiyerCode = string.Empty;
+                string checkBillNo = string.Empty;
+                string muhRefCode = string.Empty;
                 string projectCode = string.Empty;
                 string accountingCode = string.Empty;
                 string dekontSerialNo = string.Empty;
@@ -79,26 +79,23 @@ namespace fenmeLia
                 {
                     if(voucherType == (int)TransactionVoucherType.RemittalOrEft || voucherType == (int)TransactionVoucherType.Virement)
                     {
-                        BankLogTraDetail bankogTraDetail = ProcessHelper.GetBankaLogTra(erpFicheNo);
+                        BankLogTraDetail bankLogTraDetail = ProcessHelper.GetBankaLogTra(erpFicheNo);
                         // IslemTipi 1 or 2 makes the counter account a bank code, and 0 makes it a
                         // customer code. Any other value leaves both empty.
-                        if (bankogTraDetail.IslemTipi == 1 || bankogTraDetail.IslemTipi == 2)
+                        if (bankLogTraDetail.IslemTipi == 1 || bankLogTraDetail.IslemTipi == 2)
                         {
-                            erpBankCode = bankogTraDetail.KarsiHesKod;
+                            erpBankCode = bankLogTraDetail.KarsiHesKod;
                         }
-                        if (bankogTraDetail.IslemTipi == 0)
+                        if (bankLogTraDetail.IslemTipi == 0)
                         {
-                            erpCustomerCode = bankogTraDetail.KarsiHesKod;
+                            erpCustomerCode = bankLogTraDetail.KarsiHesKod;
                         }
-                        // erpCreditCardCode carries PlasiyerKodu and ends up in row.PlasiyerCode.
-                        // Likewise erpSafeDepositCode becomes row.MuhRefCode, and safeDepositCard
-                        // becomes row.ErpSafeDepositCode.
-                        erpCreditCardCode = bankogTraDetail.PlasiyerKodu;
-                        erpSafeDepositCode = bankogTraDetail.MuhRefKod;
-                        projectCode = bankogTraDetail.ProjeKodu;
-                        dekontNo = bankogTraDetail.DekontNo;
-                        oppositeCurrType = bankogTraDetail.KARSIDOVIZTIPI;
-                        var netsisCurr = ProcessHelper.GetCurrencyNumberFromNetsisNumber(bankogTraDetail.KARSIDOVIZTIPI);
+                        plasiyerCode = bankLogTraDetail.PlasiyerKodu;
+                        muhRefCode = bankLogTraDetail.MuhRefKod;
+                        projectCode = bankLogTraDetail.ProjeKodu;
+                        dekontNo = bankLogTraDetail.DekontNo;
+                        oppositeCurrType = bankLogTraDetail.KARSIDOVIZTIPI;
+                        var netsisCurr = ProcessHelper.GetCurrencyNumberFromNetsisNumber(bankLogTraDetail.KARSIDOVIZTIPI);
                         // First throws if the converted currency number has no entry in
                         // NetsisCurrencyTypes.
                         oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == netsisCurr).Value;
@@ -106,14 +103,14 @@ namespace fenmeLia
                         {
                             // Amount divided by the opposite-currency amount, rounded to 4 places.
                             // For example, Tutar 1000 and KARSIDOVIZTUTAR 37.5 give 26.6667.
-                            oppositeCurrAmount = Math.Round(bankogTraDetail.Tutar / (double)bankogTraDetail.KARSIDOVIZTUTAR, 4);
+                            oppositeCurrAmount = Math.Round(bankLogTraDetail.Tutar / bankLogTraDetail.KARSIDOVIZTUTAR, 4);
                         }
 
-                        if(bankogTraDetail.DovizTipi != 0)
+                        if(bankLogTraDetail.DovizTipi != 0)
                         {
                             // Computed only when DovizTipi is non-zero. For example, Tutar 3250
                             // over DOVIZTUTAR 100 gives 32.5.
-                            currencyRate = Math.Round(bankogTraDetail.Tutar / (double)bankogTraDetail.DOVIZTUTAR, 4);
+                            currencyRate = Math.Round(bankLogTraDetail.Tutar / bankLogTraDetail.DOVIZTUTAR, 4);
                         }
                     }
                     if (voucherType == (int)TransactionVoucherType.BankTransaction || voucherType == (int)TransactionVoucherType.CreditCardSlip)
@@ -125,8 +122,8 @@ namespace fenmeLia
                         erpBankCode = dekoTraList.FirstOrDefault(w => w.CM == "B")?.Kod;
                         accountingCode = dekoTraList.FirstOrDefault(w => w.CM == "M")?.Kod;
                         projectCode = dekoTraList.FirstOrDefault()?.ProjeKodu;
-                        erpCreditCardCode = dekoTraList.FirstOrDefault()?.PlasiyerKodu;
-                        erpSafeDepositCode = dekoTraList.FirstOrDefault()?.MuhRefKodu;
+                        plasiyerCode = dekoTraList.FirstOrDefault()?.PlasiyerKodu;
+                        muhRefCode = dekoTraList.FirstOrDefault()?.MuhRefKodu;
                         dekontNo = dekoTraList.FirstOrDefault()?.FisNo.ToString();
                         if (voucherType == (int)TransactionVoucherType.CreditCardSlip)
                         {
@@ -135,11 +132,11 @@ namespace fenmeLia
                             // space selects the card currency: "1234 XYZ" uses "1234".
                             var creditCardNoArr = creditCardNo.Split(' ');
                             oppositeCurrType = ProcessHelper.GetCreditCardDovizTipi(creditCardNoArr.Length > 1 ? creditCardNoArr[0] : creditCardNo);
-                            var _OppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(oppositeCurrType);
-                            oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == _OppositeCurrSiraNo).Value;
+                            var oppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(oppositeCurrType);
+                            oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == oppositeCurrSiraNo).Value;
                             if ((dekoTraList.FirstOrDefault()?.DOVTIP ?? 0) != 0)
                             {
-                                currencyRate = Math.Round((double)dekoTraList.FirstOrDefault().TUTAR / dekoTraList.FirstOrDefault().DOVTUT, 4);
+                                currencyRate = Math.Round(dekoTraList.FirstOrDefault().TUTAR / dekoTraList.FirstOrDefault().DOVTUT, 4);
                             }
                         }
                     }
@@ -158,7 +155,7 @@ namespace fenmeLia
                             checkBillType = (item.Type == "Credit" || item.Type == "Alacak") ? 3 : 4;
                         }
                         var checkBillInformations = ProcessHelper.GetCheckBillDekontFromTable(item.Id, checkBillType);
-                        checkedBillNo = string.Join(";", checkBillInformations.Select(s => s.CheckBillNo).Distinct().ToList());
+                        checkBillNo = string.Join(";", checkBillInformations.Select(s => s.CheckBillNo).Distinct().ToList());
                         if(checkBillType == 1 || checkBillType == 3)
                         {
                             erpBankCode = string.Join(";", checkBillInformations.Select(s => s.VirmanHesapKodu).Distinct().ToList());
@@ -175,9 +172,9 @@ namespace fenmeLia
                         {
                             erpCustomerCode = string.Join(";", checkBillInformations.Select(s => s.ScVerilenK).Distinct().ToList());
                         }
-                        erpCreditCardCode = string.Join(";", checkBillInformations.Select(s => s.PlasiyerCode).Distinct().ToList());
+                        plasiyerCode = string.Join(";", checkBillInformations.Select(s => s.PlasiyerCode).Distinct().ToList());
                         projectCode = string.Join(";", checkBillInformations.Select(s => s.ProjectCode).Distinct().ToList());
-                        erpSafeDepositCode = string.Join(";", checkBillInformations.Select(s => s.MuhRefCode).Distinct().ToList());
+                        muhRefCode = string.Join(";", checkBillInformations.Select(s => s.MuhRefCode).Distinct().ToList());
                         oppositeCurr = item.CurrencyCode == "TRY" ? "TL" : item.CurrencyCode;
                         // The rate comes from the first record only, as DEKTUTAR over DEKDOVTUT.
                         if(item.CurrencyCode != "TRY" && item.CurrencyCode != "TL")
@@ -188,16 +185,16 @@ namespace fenmeLia
                         KasaFisModel kasaFisModel = ProcessHelper.GetSavedSafeDepositColumnsById(item.Id);
                         safeDepositCard = kasaFisModel.KSMAS_KOD;
                         erpBankCode = kasaFisModel.KOD;
-                        erpCreditCardCode = kasaFisModel.PLASIYER_KODU;
+                        plasiyerCode = kasaFisModel.PLASIYER_KODU;
                         projectCode = kasaFisModel.PROJE_KODU;
-                        erpSafeDepositCode = kasaFisModel.REFKOD;
+                        muhRefCode = kasaFisModel.REFKOD;
                         if (kasaFisModel.DOVIZTIPI != 0)
                         {
-                            currencyRate = Math.Round((double)kasaFisModel.TUTAR / (double)kasaFisModel.DOVIZTUTAR, 4);
+                            currencyRate = Math.Round(kasaFisModel.TUTAR / kasaFisModel.DOVIZTUTAR, 4);
                         }
                         oppositeCurrType = ProcessHelper.GetSafeDepositCurrencyType(safeDepositCard);
-                        var _OppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(oppositeCurrType);
-                        oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == _OppositeCurrSiraNo).Value;
+                        var oppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(oppositeCurrType);
+                        oppositeCurr = Constant.NetsisCurrencyTypes.First(p => p.Key == oppositeCurrSiraNo).Value;
                     }
                     if(voucherType == (int)TransactionVoucherType.PerDiem)
                     {
@@ -205,10 +202,10 @@ namespace fenmeLia
                         accountingCode = perDiemModel.AccountingCode;
                         bankAccountingCode = perDiemModel.BankAccountingCode;
                         projectCode = perDiemModel.ProjectCode;
-                        erpSafeDepositCode = perDiemModel.RefCode;
+                        muhRefCode = perDiemModel.RefCode;
                         if (perDiemModel.CurrencyType != 0)
                         {
-                            currencyRate = Math.Round((double)perDiemModel.Total / (double)perDiemModel.CurrencyTotal, 4);
+                            currencyRate = Math.Round(perDiemModel.Total / perDiemModel.CurrencyTotal, 4);
                         }
                         // existsAccountingCode limits this to the first per diem row.
                         // ForceInitialize makes the grid finish initialising before the column is
@@ -238,13 +235,13 @@ namespace fenmeLia
                         if (transactionSlipSettings.IsPlasiyerCodeFromCurrentAccount)
                         {
                             var linkedAccount = !string.IsNullOrEmpty(erpCustomerCode) ? erpCustomerCode : ProcessHelper.GetMatchedCustomerCodeByIbanOrAccountNo(item.OppositeIban, item.OppositeAccountNumber, item.Description, (TransactionVoucherType)voucherType);
-                            erpCreditCardCode = ProcessHelper.GetPlasiyerCodeFromCurrentAccount(linkedAccount);
+                            plasiyerCode = ProcessHelper.GetPlasiyerCodeFromCurrentAccount(linkedAccount);
                         }
-                        if (string.IsNullOrEmpty(erpCreditCardCode))
+                        if (string.IsNullOrEmpty(plasiyerCode))
                         {
-                            erpCreditCardCode = transactionSlipSettings.PlasiyerCode;
+                            plasiyerCode = transactionSlipSettings.PlasiyerCode;
                         }
-                        erpSafeDepositCode = transactionSlipSettings.AccountingReferenceCode;
+                        muhRefCode = transactionSlipSettings.AccountingReferenceCode;
                         projectCode = transactionSlipSettings.ProjectCode;
                         dekontSerialNo = transactionSlipSettings.ReceiptSerialNo;
                         accountingCode = transactionSlipSettings.AccountingCode;
@@ -329,13 +326,13 @@ namespace fenmeLia
                         }
                         if (checkBills != null && checkBills.Count > 0)
                         {
-                            checkedBillNo = string.Join(";", checkBills.Select(s => s.CheckBillNo).Distinct().ToList());
+                            checkBillNo = string.Join(";", checkBills.Select(s => s.CheckBillNo).Distinct().ToList());
                             // Cheque-derived codes fill only fields left empty by the slip
                             // settings. Several values are joined with ";" after removing
                             // duplicates, e.g. "P1;P2".
                             projectCode = !string.IsNullOrEmpty(projectCode) ? projectCode : string.Join(";", checkBills.Select(s => s.ProjectCode).Distinct().ToList());
-                            erpCreditCardCode = !string.IsNullOrEmpty(erpCreditCardCode) ? erpCreditCardCode : string.Join(";", checkBills.Select(s => s.PlasiyerCode).Distinct().ToList());
-                            erpSafeDepositCode = !string.IsNullOrEmpty(erpSafeDepositCode) ? erpSafeDepositCode : string.Join(";", checkBills.Select(s => s.MuhRefCode).Distinct().ToList());
+                            plasiyerCode = !string.IsNullOrEmpty(plasiyerCode) ? plasiyerCode : string.Join(";", checkBills.Select(s => s.PlasiyerCode).Distinct().ToList());
+                            muhRefCode = !string.IsNullOrEmpty(muhRefCode) ? muhRefCode : string.Join(";", checkBills.Select(s => s.MuhRefCode).Distinct().ToList());
                         }
                     }
                     if (voucherType == (int)TransactionVoucherType.SafeDeposit)
@@ -416,13 +413,13 @@ namespace fenmeLia
                     ReceiverBranchCode = item.OppositeBranchCode,
                     ErpBankCode = erpBankCode,
                     ErpCustomerCode = erpCustomerCode,
-                    PlasiyerCode = erpCreditCardCode,
+                    PlasiyerCode = plasiyerCode,
                     ProjectCode = projectCode,
                     ErpCreditCardNo = creditCardNo,
-                    MuhRefCode = erpSafeDepositCode,
+                    MuhRefCode = muhRefCode,
                     AccountingCode = accountingCode,
                     DekontSeriNo = dekontSerialNo,
-                    ErpCheckBillNo = checkedBillNo,
+                    ErpCheckBillNo = checkBillNo,
                     GeneralExplanation = description,
                     DekontNo = dekontNo,
                     ErpSafeDepositCode = safeDepositCard,
@@ -448,7 +445,7 @@ namespace fenmeLia
                 // The opposite amount is kept only when the opposite currency differs from the row
                 // currency. Currency was normalised from TRY to TL, so a TRY/TL pair counts as
                 // equal.
-                row.OppositeCurrAmount = row.Currency != row.OppositeCurr ? oppositeCurrAmount : (double?)null;
+                row.OppositeCurrAmount = row.Currency != row.OppositeCurr ? oppositeCurrAmount : null;
 
                 // Only rows whose fiche number is exactly the empty string get the default
                 // currency values. These replace the opposite currency, rate and change flag.
@@ -470,8 +467,8 @@ namespace fenmeLia
                 // Recorded rows are always shown as Saved. Only unrecorded rows are checked
                 // against the codes gathered above for a missing field.
                 string missingField = "";
-                row.Status = !string.IsNullOrEmpty(erpFicheNo) ? EnumHelper.GetDescription(DataStatus.Saved) : GetSummaryStatusText(voucherType, erpBankCode, erpCustomerCode, checkedBillNo,
-                    accountingCode, creditCardNo, safeDepositCard, projectCode, erpCreditCardCode, erpSafeDepositCode, out missingField, nonTransferable, row, bankAccountingCode);
+                row.Status = !string.IsNullOrEmpty(erpFicheNo) ? EnumHelper.GetDescription(DataStatus.Saved) : GetSummaryStatusText(voucherType, erpBankCode, erpCustomerCode, checkBillNo,
+                    accountingCode, creditCardNo, safeDepositCard, projectCode, plasiyerCode, muhRefCode, out missingField, nonTransferable, row, bankAccountingCode);
                 row.MissingField = missingField;
 
                 list.Add(row);
@@ -479,7 +476,7 @@ namespace fenmeLia
             // When checked, rows that already have an ERP fiche number are removed.
             if(chcShowErpRecords.Checked) list = list.Where(p => string.IsNullOrEmpty(p.ErpFicheNo)).ToList();
             // Newest first. UniqueId breaks ties so rows with equal dates keep a fixed order.
-            grdAccountSummary.DataSource = list.OrderByDescending(x => x.Date).ThenBy(t => t.UniqueId).ToList() ?? new List<NetsisAccountSummaryData>();
+            grdAccountSummary.DataSource = list.OrderByDescending(x => x.Date).ThenBy(t => t.UniqueId).ToList();
             if(list.Count > 0) gridView.ActiveFilterString = filter;
             SelectRegistrableData();
         }

@@ -109,18 +109,18 @@ namespace fenmeLia
                 return;
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
                 return;
-            string debt = ProcessHelper.GetErpCurrencyFromLookUp();
-            int debt_converted;
+            string selectedCurrency = ProcessHelper.GetErpCurrencyFromLookUp();
+            int currencyNumber;
             // A non-numeric or empty lookup result, for example from a cancelled lookup, leaves
             // the row untouched.
-            if (int.TryParse(debt, out debt_converted))
+            if (int.TryParse(selectedCurrency, out currencyNumber))
             {
-                var netsisCode = ProcessHelper.GetCurrencyNumberFromNetsisNumber(debt_converted);
-                var curr_name = Constant.NetsisCurrencyTypes.First(p => p.Key == netsisCode).Value;
+                var netsisCode = ProcessHelper.GetCurrencyNumberFromNetsisNumber(currencyNumber);
+                var currencyName = Constant.NetsisCurrencyTypes.First(p => p.Key == netsisCode).Value;
                 // The raw lookup value is stored as the type. The display name comes from the
                 // converted number, and First throws if that number has no entry.
-                gridView.SetFocusedRowCellValue("OppositeCurrType", debt);
-                gridView.SetFocusedRowCellValue("OppositeCurr", curr_name);
+                gridView.SetFocusedRowCellValue("OppositeCurrType", selectedCurrency);
+                gridView.SetFocusedRowCellValue("OppositeCurr", currencyName);
 
                 // A rate is fetched for the row date only for a foreign opposite currency that
                 // differs from the row currency. Otherwise the amount is cleared to an empty
@@ -129,7 +129,7 @@ namespace fenmeLia
                 {
                     var kur = GetCurrencyValue(
                         row.Date,
-                            debt_converted, out UserCurrencyResourceType resourceType);
+                            currencyNumber, out UserCurrencyResourceType resourceType);
                     if (IsDisposed) return;
                     gridView.SetFocusedRowCellValue("OppositeCurrAmount", kur);
                 }
@@ -151,7 +151,7 @@ namespace fenmeLia
             var row = (NetsisAccountSummaryData)gridView.GetFocusedRow();
             // Enum.Parse throws if AccountBankCode is not an EhoBanks member name.
             var ehoBankCode = (EhoBanks)Enum.Parse(typeof(EhoBanks), row.AccountBankCode);
-            ficInceleToolStripMenuItem.Enabled = detailVisible;
+            fisInceleToolStripMenuItem.Enabled = detailVisible;
             fisDegistirToolStripMenuItem.Enabled = detailVisible;
             viewDekontPdfMenuItem.Visible = ehoBankCode == EhoBanks.IsBank || ehoBankCode == EhoBanks.YapiKredi || ehoBankCode == EhoBanks.Garanti;
             // The PDF receipt is shown only for three banks and works on at most one selected row.
@@ -166,33 +166,32 @@ namespace fenmeLia
             setAllBankCodeForHavaleEftMenuItem.Enabled = false;
             setAllProjectCodeMenuItem.Enabled = false;
 
-            NetsisAccountSummaryData cv = new NetsisAccountSummaryData();
-            foreach (var a in gridView.GetSelectedRows())
+            foreach (var rowHandle in gridView.GetSelectedRows())
             {
-                cv = (NetsisAccountSummaryData)gridView.GetRow(a);
-                if (cv.IsNonTransferable)
+                var selectedRow = (NetsisAccountSummaryData)gridView.GetRow(rowHandle);
+                if (selectedRow.IsNonTransferable)
                     allTransferable = false;
                 else
                     allNonTransferable = false;
 
-                if (!cv.IsNonTransferable && cv.VoucherType == (int)TransactionVoucherType.RemittalOrEft)
+                if (!selectedRow.IsNonTransferable && selectedRow.VoucherType == (int)TransactionVoucherType.RemittalOrEft)
                 {
                     setAllCustomerCodeMenuItem.Enabled = true;
                     setAllBankCodeMenuItem.Enabled = true;
                     setAllBankCodeForHavaleEftMenuItem.Enabled = true;
                 }
-                if (!cv.IsNonTransferable && cv.VoucherType == (int)TransactionVoucherType.Virement)
+                if (!selectedRow.IsNonTransferable && selectedRow.VoucherType == (int)TransactionVoucherType.Virement)
                 {
                     setAllBankCodeMenuItem.Enabled = true;
                     setAllBankCodeForTransferMenuItem.Enabled = true;
                 }
-                if (!cv.IsNonTransferable && (cv.VoucherType == (int)TransactionVoucherType.BankTransaction || cv.VoucherType == (int)TransactionVoucherType.CreditCardSlip || cv.VoucherType == (int)TransactionVoucherType.PerDiem))
+                if (!selectedRow.IsNonTransferable && (selectedRow.VoucherType == (int)TransactionVoucherType.BankTransaction || selectedRow.VoucherType == (int)TransactionVoucherType.CreditCardSlip || selectedRow.VoucherType == (int)TransactionVoucherType.PerDiem))
                 {
                     setAllAccountingCodeMenuItem.Enabled = true;
                 }
                 // Project codes can be bulk-set for any row except CheckTransaction and CreditCardSlip,
                 // whether it is transferable or not.
-                if (cv.VoucherType != (int)TransactionVoucherType.CheckTransaction && cv.VoucherType != (int)TransactionVoucherType.CreditCardSlip)
+                if (selectedRow.VoucherType != (int)TransactionVoucherType.CheckTransaction && selectedRow.VoucherType != (int)TransactionVoucherType.CreditCardSlip)
                 {
                     setAllProjectCodeMenuItem.Enabled = true;
                 }
@@ -275,10 +274,10 @@ namespace fenmeLia
                 gridView.SetFocusedRowCellValue("ErpCreditCardNo", string.Empty);
             else if (voucherType == (int)TransactionVoucherType.CreditCardSlip)
             {
-                string crediCardNo = ProcessHelper.GetCreditCardNoFromLookUp();
-                if (!string.IsNullOrEmpty(crediCardNo))
+                string creditCardNo = ProcessHelper.GetCreditCardNoFromLookUp();
+                if (!string.IsNullOrEmpty(creditCardNo))
                 {
-                    gridView.SetFocusedRowCellValue("ErpCreditCardNo", crediCardNo);
+                    gridView.SetFocusedRowCellValue("ErpCreditCardNo", creditCardNo);
                     var row = (NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
                     var currencyKeys = GetCurrencyValuesFromRow(row);
                     if (IsDisposed) return;
@@ -452,21 +451,21 @@ namespace fenmeLia
             // negative values and values of 100 or more are rejected.
             if (gridView.FocusedColumn.FieldName == "OppositeCurrAmount" || gridView.FocusedColumn.FieldName == "CurrencyRate")
             {
-                decimal debt;
+                decimal value;
 
-                if (!decimal.TryParse(e.Value as string, out debt))
+                if (!decimal.TryParse(e.Value as string, out value))
                 {
                     e.Valid = false;
                     e.ErrorText = "Numeric değer giriniz.";
                     return;
                 }
-                else if (debt <= decimal.Zero)
+                else if (value <= decimal.Zero)
                 {
                     e.Valid = false;
                     e.ErrorText = "Değer 0 dan büyük olmalıdır.";
                     return;
                 }
-                else if (debt >= 100)
+                else if (value >= 100)
                 {
                     e.Valid = false;
                     e.ErrorText = "Değer 100 den küçük olmalıdır.";
@@ -474,16 +473,16 @@ namespace fenmeLia
                 }
                 else
                 {
-                    decimal dec = debt - decimal.Truncate(debt);
-                    if (dec > decimal.Zero)
+                    decimal fraction = value - decimal.Truncate(value);
+                    if (fraction > decimal.Zero)
                     {
-                        // The fraction is checked as text. For 12.34567, dec is 0.34567, whose
+                        // The fraction is checked as text. For 12.34567, fraction is 0.34567, whose
                         // text "0.34567" is longer than 4 characters. Substring(2) drops the
                         // leading "0" and the separator, leaving "34567", which has 5 digits and
                         // is rejected. For 12.5, the text "0.5" is short enough to skip the check.
-                        if (dec.ToString().Length > 4)
+                        if (fraction.ToString().Length > 4)
                         {
-                            string decimalAfter = dec.ToString().Substring(2);
+                            string decimalAfter = fraction.ToString().Substring(2);
                             if (decimalAfter.Length > 4)
                             {
                                 e.Valid = false;

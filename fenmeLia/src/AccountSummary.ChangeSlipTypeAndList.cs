@@ -52,10 +52,10 @@ namespace fenmeLia
                         continue;
                     }
 
-                    string dataStatus = gridView.GetRowCellValue(selectedIndex, "ErpFicheNo")?.ToString();
+                    string erpFicheNo = gridView.GetRowCellValue(selectedIndex, "ErpFicheNo")?.ToString();
                     // Rows that already carry an ERP fiche number or are NonTransferable are never
                     // retyped.
-                    if (!string.IsNullOrEmpty(dataStatus) || gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.NonTransferable))
+                    if (!string.IsNullOrEmpty(erpFicheNo) || gridView.GetRowCellValue(selectedIndex, "Status").ToString() == EnumHelper.GetDescription(DataStatus.NonTransferable))
                     {
                         continue;
                     }
@@ -200,13 +200,13 @@ namespace fenmeLia
 
                         // Currency values are read from the row after the codes above have been
                         // written, so they reflect the new rule.
-                        var rr = GetCurrencyValuesFromRow((NetsisAccountSummaryData)gridView.GetRow(accountSumIndexNumbers[count]));
+                        var currencyValues = GetCurrencyValuesFromRow((NetsisAccountSummaryData)gridView.GetRow(accountSumIndexNumbers[count]));
                         if (IsDisposed) return;
 
-                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurr", rr.OppositeCurrencyName);
-                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrType", rr.OppositeCurrencyType);
-                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrAmount", rr.OppositeCurrencyAmount);
-                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrencyCanChange", rr.OppositeCurrencyCanChange);
+                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurr", currencyValues.OppositeCurrencyName);
+                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrType", currencyValues.OppositeCurrencyType);
+                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrAmount", currencyValues.OppositeCurrencyAmount);
+                        gridView.SetRowCellValue(accountSumIndexNumbers[count], "OppositeCurrencyCanChange", currencyValues.OppositeCurrencyCanChange);
 
                         this.gridView.RefreshRowCell(accountSumIndexNumbers[count], this.gridView.Columns["OppositeCurr"]);
                         this.gridView.RefreshRowCell(accountSumIndexNumbers[count], this.gridView.Columns["OppositeCurrType"]);
@@ -215,9 +215,9 @@ namespace fenmeLia
 
                         // When CurrencyType is 0, the existing CurrencyRate cell is left
                         // unchanged.
-                        if (rr.CurrencyType != 0)
+                        if (currencyValues.CurrencyType != 0)
                         {
-                            gridView.SetRowCellValue(accountSumIndexNumbers[count], "CurrencyRate", rr.CurrencyAmount);
+                            gridView.SetRowCellValue(accountSumIndexNumbers[count], "CurrencyRate", currencyValues.CurrencyAmount);
                             this.gridView.RefreshRowCell(accountSumIndexNumbers[count], this.gridView.Columns["CurrencyRate"]);
                         }
 
@@ -279,20 +279,20 @@ namespace fenmeLia
                 // When the slip type is not CreditCardSlip, both counts are 0. They equal
                 // accountSummaryData.Count only for an empty list. With an empty list both flags
                 // are true, and the success message still shows.
-                bool isAllCredit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip && x.DebitOrCredit == "B").Count == accountSummaryData.Count;
-                bool isAllDebit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip && x.DebitOrCredit == "A").Count == accountSummaryData.Count;
+                bool isAllDebit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip && x.DebitOrCredit == "B").Count == accountSummaryData.Count;
+                bool isAllCredit = accountSummaryData.FindAll(x => changeSlipTypeVM.SlipType == TransactionVoucherType.CreditCardSlip && x.DebitOrCredit == "A").Count == accountSummaryData.Count;
                 string message = string.Empty;
 
                 // CreditCardSlip with only "B" rows gives the full success message, and only "A" rows
                 // gives no message. A mix gives the message that names only the changed rows.
-                if (changeSlipTypeVM.SlipType != TransactionVoucherType.CreditCardSlip || isAllCredit)
+                if (changeSlipTypeVM.SlipType != TransactionVoucherType.CreditCardSlip || isAllDebit)
                     message = "Seçilen kayıtların fiş türü başarıyla değiştirilmiştir.";
-                else if (isAllDebit)
+                else if (isAllCredit)
                     message = string.Empty;
                 else message = "\"Borç\" durumunda olan kayıtların fiş türü başarıyla değiştirilmiştir.";
 
                 this.gridView.ActiveFilterString = gridColumnFilter;
-                ProcessHelper.LoadingScreen.HideScreen(string.IsNullOrEmpty(message) ? (string)null : message);
+                ProcessHelper.LoadingScreen.HideScreen(string.IsNullOrEmpty(message) ? null : message);
             }
         }
 
@@ -309,14 +309,14 @@ namespace fenmeLia
 
         private void SetDateRangeValidationRule()
         {
-            TimeSpan date = dtEnd.DateTime - dtStart.DateTime;
+            TimeSpan dateRange = dtEnd.DateTime - dtStart.DateTime;
 
             DateRangeValidationRule dateRangeValidationRule = new DateRangeValidationRule();
 
             // TotalDays counts time of day too, and exactly 180 passes. For example, 1 Jan to 30
             // Jun of a non-leap year is 180 days and passes, while 1 Jan to 1 Jul is 181 and takes
             // the error branch.
-            if (date.TotalDays > 180)
+            if (dateRange.TotalDays > 180)
             {
                 dateRangeValidationRule.ErrorText = "Başlangıç - bitiş tarih aralığı 6 aydan fazla seçilemez";
                 dateRangeValidationRule.Value1 = dtStart.DateTime;
@@ -429,19 +429,19 @@ namespace fenmeLia
                 int oppositeCurrencyType = Convert.ToInt32(this.gridView.GetRowCellValue(e.RowHandle, "OppositeCurrType")?.ToString());
                 double.TryParse(this.gridView.GetRowCellValue(e.RowHandle, "OppositeCurrAmount")?.ToString(), out double oppositeCurrencyAmount);
 
-                string sumBankAccountingCode = this.gridView.GetRowCellValue(e.RowHandle, "BankAccountingCode")?.ToString();
+                string bankAccountingCode = this.gridView.GetRowCellValue(e.RowHandle, "BankAccountingCode")?.ToString();
                 string missingField;
 
-                var sum = (NetsisAccountSummaryData)this.gridView.GetRow(e.RowHandle);
+                var accountSummary = (NetsisAccountSummaryData)this.gridView.GetRow(e.RowHandle);
                 // The registered state comes from VoucherTypeTable by UniqueId, not from the
                 // Status cell that is about to be overwritten.
-                var dataStatus = ProcessHelper.VoucherTypeTable.GetVoucherStatus(((NetsisAccountSummaryData)this.gridView.GetRow(e.RowHandle)).UniqueId);
+                var dataStatus = ProcessHelper.VoucherTypeTable.GetVoucherStatus(accountSummary.UniqueId);
 
                 this.gridView.SetRowCellValue(e.RowHandle, "Status",
                     GetSummaryStatusText(voucherType, erpBankCode, erpCustomerCode, erpCheckBillNo,
                         erpAccountingCode, erpCreditCardNo, erpSafeDepositCode, projectCode, plasiyerCode,
-                        accountingReferenceCode, out missingField, dataStatus == (int)DataStatus.NonTransferable, sum
-                    , sumBankAccountingCode));
+                        accountingReferenceCode, out missingField, dataStatus == (int)DataStatus.NonTransferable, accountSummary
+                    , bankAccountingCode));
 
                 this.gridView.SetRowCellValue(e.RowHandle, "MissingField", missingField);
 
@@ -543,7 +543,7 @@ namespace fenmeLia
             }
             catch (Exception ex)
             {
-                ProcessHelper.Log.Write(ex.StackTrace.ToString(), LogStatus.Error, "GetDataButton_Click");
+                ProcessHelper.Log.Write(ex.StackTrace, LogStatus.Error, "GetDataButton_Click");
                 // This is hidden here too, since the exception may come after ShowScreen.
                 ProcessHelper.LoadingScreen.HideScreen();
 

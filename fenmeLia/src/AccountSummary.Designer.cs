@@ -25,7 +25,7 @@ namespace fenmeLia
             this.grdAccountSummary = new DevExpress.XtraGrid.GridControl();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.fisDegistirToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.ficInceleToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.fisInceleToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.changeSlipTypeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.remittalOrEftSlipMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.virementSlipMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -304,7 +304,7 @@ namespace fenmeLia
             this.contextMenuStrip1.ImageScalingSize = new System.Drawing.Size(24, 24);
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fisDegistirToolStripMenuItem,
-            this.ficInceleToolStripMenuItem,
+            this.fisInceleToolStripMenuItem,
             this.changeSlipTypeMenuItem,
             this.viewDekontPdfMenuItem,
             this.setTransactionNonTransferableMenuItem,
@@ -324,12 +324,12 @@ namespace fenmeLia
             this.fisDegistirToolStripMenuItem.Text = "Fiş Değiştir";
             this.fisDegistirToolStripMenuItem.Click += new System.EventHandler(this.fisDegistirToolStripMenuItem_Click);
             // 
-            // ficInceleToolStripMenuItem
+            // fisInceleToolStripMenuItem
             // 
-            this.ficInceleToolStripMenuItem.Name = "ficInceleToolStripMenuItem";
-            this.ficInceleToolStripMenuItem.Size = new System.Drawing.Size(290, 24);
-            this.ficInceleToolStripMenuItem.Text = "Fiş İncele";
-            this.ficInceleToolStripMenuItem.Click += new System.EventHandler(this.ficInceleToolStripMenuItem_Click);
+            this.fisInceleToolStripMenuItem.Name = "fisInceleToolStripMenuItem";
+            this.fisInceleToolStripMenuItem.Size = new System.Drawing.Size(290, 24);
+            this.fisInceleToolStripMenuItem.Text = "Fiş İncele";
+            this.fisInceleToolStripMenuItem.Click += new System.EventHandler(this.fisInceleToolStripMenuItem_Click);
             // 
             // changeSlipTypeMenuItem
             // 
@@ -386,7 +386,7 @@ namespace fenmeLia
             this.creditCardSlipMenuItem.Name = "creditCardSlipMenuItem";
             this.creditCardSlipMenuItem.Size = new System.Drawing.Size(249, 26);
             this.creditCardSlipMenuItem.Text = "Kredi Kartı Fişi";
-            this.creditCardSlipMenuItem.Click += new System.EventHandler(this.creditCardSlipSlipMenuItem_Click);
+            this.creditCardSlipMenuItem.Click += new System.EventHandler(this.CreditCardSlipMenuItem_Click);
             // 
             // safeDepositSlipMenuItem
             // 

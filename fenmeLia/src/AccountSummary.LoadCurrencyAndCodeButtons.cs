@@ -104,7 +104,7 @@ namespace fenmeLia
             catch (Exception ex)
             {
                 // Only the stack trace is logged; the exception message is not written.
-                ProcessHelper.Log.Write(ex.StackTrace.ToString(), eLogoBanking.Common.Models.Enums.LogStatus.Error, nameof(AccountSummary_Load));
+                ProcessHelper.Log.Write(ex.StackTrace, eLogoBanking.Common.Models.Enums.LogStatus.Error, nameof(AccountSummary_Load));
                 ProcessHelper.LoadingScreen.HideScreen();
                 InfoMessage.Show("İşleminizi gerçekleştiremiyoruz. Lütfen bizimle iletişime geçiniz. ");
             }
@@ -144,17 +144,16 @@ namespace fenmeLia
             CurrencyKeys currencyKeys = new CurrencyKeys();
 
             // First() throws if the row's currency is not in NetsisCurrencyTypes; the same holds
-            // for the lookups on 185 and 215.
-            var _spesificCurrencyKeyNo = Constant.NetsisCurrencyTypes.Where(p => p.Value == netsisAccountSummaryData.Currency).First().Key;
-            currencyKeys.CurrencyType = ProcessHelper.GetNetsisCurrencyNumber(_spesificCurrencyKeyNo);
+            // for the opposite-currency lookup below.
+            var currencyKeyNo = Constant.NetsisCurrencyTypes.Where(p => p.Value == netsisAccountSummaryData.Currency).First().Key;
+            currencyKeys.CurrencyType = ProcessHelper.GetNetsisCurrencyNumber(currencyKeyNo);
 
             // The opposite currency comes from the first filled code, in this order: safe deposit,
             // bank, customer, check/bill, credit card. Lower sources are ignored when a higher one
             // is set.
             if (!string.IsNullOrEmpty(netsisAccountSummaryData.ErpSafeDepositCode))
             {
-                var _oppositeCurrencyType = ProcessHelper.GetSafeDepositCurrencyType(netsisAccountSummaryData.ErpSafeDepositCode);
-                currencyKeys.OppositeCurrencyType = _oppositeCurrencyType;
+                currencyKeys.OppositeCurrencyType = ProcessHelper.GetSafeDepositCurrencyType(netsisAccountSummaryData.ErpSafeDepositCode);
 
             }
             else if (!string.IsNullOrEmpty(netsisAccountSummaryData.ErpBankCode))
@@ -183,22 +182,22 @@ namespace fenmeLia
                 CheckBillModel _checkBill = new CheckBillModel();
                 // The check/bill number may hold several ';'-separated parts; only the first is
                 // used for the lookup.
-                var _ekNo = netsisAccountSummaryData.ErpCheckBillNo.Split(';');
+                var checkBillNos = netsisAccountSummaryData.ErpCheckBillNo.Split(';');
                 // VoucherType 4 looks up the check tables, any other type the bill tables.
                 // DebitOrCredit "A" picks the M table, anything else the B table.
                 if (netsisAccountSummaryData.VoucherType == (int)TransactionVoucherType.CheckTransaction)
                 {
                     if (netsisAccountSummaryData.DebitOrCredit == "A")
-                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csMCEK, _ekNo[0]);
+                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csMCEK, checkBillNos[0]);
                     else
-                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csBCEK, _ekNo[0]);
+                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csBCEK, checkBillNos[0]);
                 }
                 else
                 {
                     if (netsisAccountSummaryData.DebitOrCredit == "A")
-                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csMSEN, _ekNo[0]);
+                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csMSEN, checkBillNos[0]);
                     else
-                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csBSEN, _ekNo[0]);
+                        _checkBill = ProcessHelper.GetCheckBillFromTable(TCekSenType.csBSEN, checkBillNos[0]);
                 }
                 if (_checkBill != null)
                 {
@@ -209,11 +208,10 @@ namespace fenmeLia
             }
             else if (!string.IsNullOrEmpty(netsisAccountSummaryData.ErpCreditCardNo))
             {
-                var _oppositeCurrencyType = ProcessHelper.GetCreditCardDovizTipi(netsisAccountSummaryData.ErpCreditCardNo);
-                currencyKeys.OppositeCurrencyType = _oppositeCurrencyType;
+                currencyKeys.OppositeCurrencyType = ProcessHelper.GetCreditCardDovizTipi(netsisAccountSummaryData.ErpCreditCardNo);
             }
-            int _OppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(currencyKeys.OppositeCurrencyType);
-            currencyKeys.OppositeCurrencyName = Constant.NetsisCurrencyTypes.Where(p => p.Key == _OppositeCurrSiraNo).First().Value;
+            int oppositeCurrSiraNo = ProcessHelper.GetCurrencyNumberFromNetsisNumber(currencyKeys.OppositeCurrencyType);
+            currencyKeys.OppositeCurrencyName = Constant.NetsisCurrencyTypes.Where(p => p.Key == oppositeCurrSiraNo).First().Value;
 
 
             // A currency type of 0 skips the rate lookup, leaving CurrencyAmount unset.
@@ -266,7 +264,6 @@ namespace fenmeLia
 
             if (currencyApiType == "MB")
             {
-                { 
                 oppositeCurrencyResourceType = UserCurrencyResourceType.TCMB;
                 if (_exchanges != null && _exchanges.Count > 0)
                 {
@@ -284,16 +281,13 @@ namespace fenmeLia
                     _refreshDashboard();
                     this.Close();
                 }
-                var calculatedValue = Math.Round(value.ExchangeRate, 4);
-                return calculatedValue;
-                }
+                return Math.Round(value.ExchangeRate, 4);
             }
             else if (currencyApiType == "ERP")
             {
                 oppositeCurrencyResourceType = UserCurrencyResourceType.ERP;
                 string _erpCurrValue = ProcessHelper.GetCurrencyValueFromERP(dovizTipi, _date, erpValueType);
-                var calculatedValue = Math.Round(Convert.ToDouble(_erpCurrValue), 4);
-                return calculatedValue;
+                return Math.Round(Convert.ToDouble(_erpCurrValue), 4);
             }
             else
             {

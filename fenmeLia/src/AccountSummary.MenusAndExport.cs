@@ -229,26 +229,26 @@ namespace fenmeLia
                 };
                 // .Result blocks the UI thread until the service answers. A failure arrives
                 // wrapped in an AggregateException and ends in the catch below.
-                var TransactionDocumentPdfComposedResponse = FintechEhoCloudService.GetTransactionDocumentPdf(req).Result;
+                var pdfResponse = FintechEhoCloudService.GetTransactionDocumentPdf(req).Result;
 
                 // An IdmError refreshes the dashboard and closes this form instead of showing a
                 // message.
-                if (TransactionDocumentPdfComposedResponse.ErrorMessage == "IdmError")
+                if (pdfResponse.ErrorMessage == "IdmError")
                 {
                     _refreshDashboard();
                     Close();
                     return;
                 }
 
-                if (!string.IsNullOrEmpty(TransactionDocumentPdfComposedResponse?.ErrorMessage))
+                if (!string.IsNullOrEmpty(pdfResponse?.ErrorMessage))
                 {
-                    InfoMessage.Show("Dekont görüntüleme sağlanamamaktadır. Hata: " + TransactionDocumentPdfComposedResponse.ErrorMessage);
+                    InfoMessage.Show("Dekont görüntüleme sağlanamamaktadır. Hata: " + pdfResponse.ErrorMessage);
                     return;
                 }
 
                 // ByteData holds one PDF file per element; all pages from every element are merged
                 // into one document.
-                if (TransactionDocumentPdfComposedResponse?.Response?.ByteData == null || TransactionDocumentPdfComposedResponse?.Response?.ByteData?.Length == 0)
+                if (pdfResponse?.Response?.ByteData == null || pdfResponse?.Response?.ByteData?.Length == 0)
                 {
                     InfoMessage.Show("Dekont görüntüleme sağlanamamaktadır. Lütfen daha sonra tekrar deneyiniz.");
                     return;
@@ -273,9 +273,9 @@ namespace fenmeLia
                 var filepath = folder + "/Dekont-" + focusedRow.UniqueId.Replace(".", "-").Replace(" ", "-") + ".pdf";
                 
                 PdfDocument pdfDocs = new PdfDocument();
-                for (int i = 0; i < TransactionDocumentPdfComposedResponse.Response.ByteData.Length; i++)
+                for (int i = 0; i < pdfResponse.Response.ByteData.Length; i++)
                 {
-                    using (MemoryStream stream = new MemoryStream(TransactionDocumentPdfComposedResponse.Response.ByteData[i]))
+                    using (MemoryStream stream = new MemoryStream(pdfResponse.Response.ByteData[i]))
                     {
                         // Import mode is what lets pages from this source be added to another
                         // PdfDocument.
@@ -311,7 +311,7 @@ namespace fenmeLia
         {
             ChangeSlipType(TransactionVoucherType.Virement);
         }
-        private void creditCardSlipSlipMenuItem_Click(object sender, EventArgs e)
+        private void CreditCardSlipMenuItem_Click(object sender, EventArgs e)
         {
             ChangeSlipType(TransactionVoucherType.CreditCardSlip);
         }
@@ -433,14 +433,14 @@ namespace fenmeLia
         {
             if (e.KeyCode == Keys.F9 && gridView.FocusedRowHandle >= 0)
             {
-                GridViewInfo _viewInfo = (GridViewInfo)gridView.GetViewInfo();
+                GridViewInfo viewInfo = (GridViewInfo)gridView.GetViewInfo();
                 // The result is null when the focused cell is not on screen, for example when it
                 // is scrolled out of view; no menu is shown then.
-                GridCellInfo _cellInfo = _viewInfo.GetGridCellInfo(gridView.FocusedRowHandle, gridView.FocusedColumn);
+                GridCellInfo cellInfo = viewInfo.GetGridCellInfo(gridView.FocusedRowHandle, gridView.FocusedColumn);
 
-                if (_cellInfo != null)
+                if (cellInfo != null)
                 {
-                    Point p = new Point(_cellInfo.Bounds.Right, _cellInfo.Bounds.Bottom);
+                    Point p = new Point(cellInfo.Bounds.Right, cellInfo.Bounds.Bottom);
                     // The cell bounds are relative to the grid, so they are turned into screen
                     // coordinates before the menu is shown.
                     p = grdAccountSummary.PointToScreen(p);
@@ -451,17 +451,17 @@ namespace fenmeLia
         private void GridView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // After a header click the calls alternate. The first one keeps the selection and sets
-            // count to 1; the next one clears the selection and sets count back to 0.
+            // headerClickCount to 1; the next one clears the selection and sets headerClickCount back to 0.
             if (IsHeaderClicked)
             {
-                if (count == 0)
+                if (headerClickCount == 0)
                 {
-                    count++;
+                    headerClickCount++;
                     IsHeaderClicked = false;
                 }
                 else
                 {
-                    count--;
+                    headerClickCount--;
                     IsHeaderClicked = false;
                     gridView.ClearSelection();
                 }
@@ -499,7 +499,7 @@ namespace fenmeLia
                 var missingField = gridView.GetRowCellValue(e.RowHandle, "MissingField").ToString();
                 var missingFieldList = missingField.Split(',');
 
-                if (missingFieldList.Contains(e.Column.FieldName.ToString()))
+                if (missingFieldList.Contains(e.Column.FieldName))
                 {
                     using (Pen pen = new Pen(Brushes.Red))
                         e.Cache.DrawRectangle(pen, e.Bounds);

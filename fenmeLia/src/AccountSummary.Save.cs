@@ -38,7 +38,7 @@ namespace fenmeLia
 
             var transactionSuccess = 0;
             var selectedRowIndexes = gridView.GetSelectedRows();
-            var seLogoBanking = new List<NetsisAccountSummaryData>();
+            var selectedRows = new List<NetsisAccountSummaryData>();
             foreach (var i in selectedRowIndexes)
             {
                 var data = (NetsisAccountSummaryData)gridView.GetRow(i);
@@ -49,11 +49,11 @@ namespace fenmeLia
                     // The grid row handle is kept so results can be written back to the right row
                     // after filtering and grouping.
                     data.SelectedIndex = i;
-                    seLogoBanking.Add(data);
+                    selectedRows.Add(data);
                 }
             }
 
-            if (seLogoBanking.Count == 0)
+            if (selectedRows.Count == 0)
             {
                 fenmeLia.InfoMessage.Show("Kaydedilebilir kayıt bulunamadı, işlemleri kontrol ediniz.");
                 return;
@@ -64,13 +64,13 @@ namespace fenmeLia
             // becomes one voucher. Credit card rows on any other side are still processed one by one below.
             if (comboAsGrouping.SelectedIndex == 0)
             {
-                var otherAccountTransactionNetsisAccountSummaryData = seLogoBanking.Where(w => w.VoucherType == (int)TransactionVoucherType.BankTransaction || w.VoucherType == (int)TransactionVoucherType.PerDiem || (w.VoucherType == (int)TransactionVoucherType.CreditCardSlip && w.DebitOrCredit == "B"))
+                var groupedRows = selectedRows.Where(w => w.VoucherType == (int)TransactionVoucherType.BankTransaction || w.VoucherType == (int)TransactionVoucherType.PerDiem || (w.VoucherType == (int)TransactionVoucherType.CreditCardSlip && w.DebitOrCredit == "B"))
                                                                                                                             .GroupBy(g => new { g.AccountId, g.VoucherType, Date = g.Date.Date })
                                                                                                                             .Select(s => new { VoucherType = s.Key.VoucherType, Datas = s.ToList() })
                                                                                                                             .ToList();
 
                 var errorMessage = string.Empty;
-                foreach (var groupedItem in otherAccountTransactionNetsisAccountSummaryData)
+                foreach (var groupedItem in groupedRows)
                 {
                     // One failing row stops validation for its group. No voucher is created for
                     // that group, and every row in it gets the same error.
@@ -129,14 +129,14 @@ namespace fenmeLia
 
                 // Grouped rows are removed here whether or not they succeeded, so FisOlustur never
                 // processes them a second time.
-                seLogoBanking.RemoveAll(w => w.VoucherType == (int)TransactionVoucherType.BankTransaction || w.VoucherType == (int)TransactionVoucherType.PerDiem || (w.VoucherType == (int)TransactionVoucherType.CreditCardSlip && w.DebitOrCredit == "B"));
+                selectedRows.RemoveAll(w => w.VoucherType == (int)TransactionVoucherType.BankTransaction || w.VoucherType == (int)TransactionVoucherType.PerDiem || (w.VoucherType == (int)TransactionVoucherType.CreditCardSlip && w.DebitOrCredit == "B"));
 
-                transactionSuccess += FisOlustur(seLogoBanking);
+                transactionSuccess += FisOlustur(selectedRows);
 
             }
             else
             {
-                transactionSuccess += FisOlustur(seLogoBanking);
+                transactionSuccess += FisOlustur(selectedRows);
             }
 
             // The completion message appears once at least one row was transferred, even if other
@@ -191,7 +191,7 @@ namespace fenmeLia
                         var amount = statu == "B" ? Convert.ToDouble(deger.Amount.ToString().Remove(0, 1)) : deger.Amount;
                         var curr = ProcessHelper.GetNetsisCurrencyNumber((int)Enum.Parse(typeof(LogoApp.Enums.CurrencyType), deger.Currency));
                         // A virement queries with direction 2, and a remittal/EFT with direction 1.
-                        var Direction = deger.VoucherType == (int)TransactionVoucherType.Virement ? 2 : 1;
+                        var direction = deger.VoucherType == (int)TransactionVoucherType.Virement ? 2 : 1;
 
                         var bankaKodObj = ProcessHelper.GetBnkHesSabitDetailFromBankCode(deger.ErpBankCode);
                         var karsiKod = ProcessHelper.GetErpFromBnkDebt(deger.DebtorIban);
@@ -202,40 +202,39 @@ namespace fenmeLia
                         if (deger.Currency != "TL" && deger.Currency != "TRY")
                             amount = Math.Round(amount * deger.CurrencyRate.Value, 4);
 
-                        var avans = new List<NetsisCheckTransferModel>();
-                        var avansListele = new List<NetsisTransferModel>();
+                        var existingTransfers = new List<NetsisCheckTransferModel>();
+                        var transferQueries = new List<NetsisTransferModel>();
 
                         for (int i = 0; i < 2; i++)
                         {
                             if (i == 0)
                             {
-                                avansListele.Add(new NetsisTransferModel { Date = date, Amount = amount, Curr = bankaKodObj.DovizTipi });
+                                transferQueries.Add(new NetsisTransferModel { Date = date, Amount = amount, Curr = bankaKodObj.DovizTipi });
                             }
                             else if (i == 1)
                             {
-                                avansListele.Add(new NetsisTransferModel { Date = date, Amount = amount, Curr = curr });
+                                transferQueries.Add(new NetsisTransferModel { Date = date, Amount = amount, Curr = curr });
                             }
                         }
 
                         // The statement-currency query runs only when the bank-currency query found
                         // nothing, so a transfer found by either query reaches the check below.
-                        foreach (var item in avansListele)
+                        foreach (var item in transferQueries)
                         {
-                            if (avans == null || avans.Count == 0)
-                                avans = ProcessHelper.NetsisGetTransferList(item.Date, item.Amount, item.Curr, Direction);
+                            if (existingTransfers == null || existingTransfers.Count == 0)
+                                existingTransfers = ProcessHelper.NetsisGetTransferList(item.Date, item.Amount, item.Curr, direction);
                         }
 
-                        if (avans != null && avans.Count > 0)
+                        if (existingTransfers != null && existingTransfers.Count > 0)
                         {
-                            var siraNo = ProcessHelper.NetsisCheckTransferList(date, amount, curr, bankaKodObj.DovizTipi, statu, deger.ErpBankCode, karsiKod, Direction);
+                            var siraNo = ProcessHelper.NetsisCheckTransferList(date, amount, curr, bankaKodObj.DovizTipi, statu, deger.ErpBankCode, karsiKod, direction);
                             // A result above 1 means a matching transfer already exists, so the
                             // user must confirm before another voucher is created.
                             if (siraNo > 1)
                             {
-                                var temp = "{0} tarihinde {1} {2}'lik fiş daha önce oluşturulmuştur. Tekrar Oluşturmak istediğinize emin misiniz ?";
                                 // The amount is shown with a comma as the decimal separator and a
                                 // dot as the group separator, so 1234.5 appears as "1.234,50".
-                                string message = string.Format(temp,
+                                string message = string.Format("{0} tarihinde {1} {2}'lik fiş daha önce oluşturulmuştur. Tekrar Oluşturmak istediğinize emin misiniz ?",
                                                                 deger.Date.ToShortDateString(),
                                                                 deger.Amount.ToString("#,##0.00", new System.Globalization.NumberFormatInfo()
                                                                 {
@@ -329,8 +328,7 @@ namespace fenmeLia
                     // no receiver IBAN and the bank code was not entered manually. With the
                     // setting off, and for every remittal/EFT, it is updated only when the bank code was
                     // entered manually.
-                    var value = _firmSettings.NotificationSettings.IsTransferFicheErpBankCodeUpdate;
-                    if (value)
+                    if (_firmSettings.NotificationSettings.IsTransferFicheErpBankCodeUpdate)
                     {
                         if (string.IsNullOrEmpty(accountSummaryItem.ReceiverAccountIban) && !accountSummaryItem.BankCodeManual)
                             ProcessHelper.UpdateBankCard(accountSummaryItem);
@@ -465,7 +463,7 @@ namespace fenmeLia
             return String.Empty;
         }
 
-        private void SetCheckBillColumns(string uniqueuId, int selectedIndex, string debitOrCredit, int voucherType)
+        private void SetCheckBillColumns(string uniqueId, int selectedIndex, string debitOrCredit, int voucherType)
         {
             // Cheque credit maps to 1 and debit to 2; bill credit maps to 3 and debit to 4.
             // "Credit", "Alacak" and "A" are all read as credit. Any other voucher type stays at
@@ -480,7 +478,7 @@ namespace fenmeLia
                 checkBillTip = debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A" ? 3 : 4;
             }
 
-            var checkBillModel = ProcessHelper.GetCheckBillDekontFromTable(uniqueuId, checkBillTip);
+            var checkBillModel = ProcessHelper.GetCheckBillDekontFromTable(uniqueId, checkBillTip);
 
             // Credit types take the transfer account and debtor customer codes, while debit types
             // take the bank and given codes. Distinct values are joined, so "100" and "200" give
@@ -492,7 +490,7 @@ namespace fenmeLia
             gridView.SetRowCellValue(selectedIndex, "MuhRefCode", string.Join(";", checkBillModel.Select(s => s.MuhRefCode).Distinct().ToList()));
         }
 
-        private void ficInceleToolStripMenuItem_Click(object sender, EventArgs e)
+        private void fisInceleToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var row = (Models.NetsisAccountSummaryData)gridView.GetRow(gridView.FocusedRowHandle);
             // A slip is opened only for rows that already have an ERP fiche number.

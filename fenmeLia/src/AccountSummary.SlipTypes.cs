@@ -183,7 +183,6 @@ namespace fenmeLia
                 gridView.SetRowCellValue(indexNumbers[i], "ErpSafeDepositCode", string.Empty);
                 gridView.SetRowCellValue(indexNumbers[i], "DekontNo", item.DekontNo);
                 gridView.SetRowCellValue(indexNumbers[i], "ErpCheckBillNo", item.ErpCheckBillNo);
-                gridView.SetRowCellValue(indexNumbers[i], "ErpCheckBillNo", item.ErpCheckBillNo);
                 gridView.SetRowCellValue(indexNumbers[i], "BankAccountingCode", string.Empty);
                 gridView.SetRowCellValue(indexNumbers[i], "AccountingCode", string.Empty);
 

@@ -33,7 +33,7 @@ namespace fenmeLia
         private Action _refreshDashboard;
         private List<String> specialAccountsForClose;
         private bool IsHeaderClicked;
-        private int count;
+        private int headerClickCount;
         /// <summary>The export page header as designed, with its dtStart and dtEnd tokens.</summary>
         private string _rtfPageHeader;
         /// <summary>The italic font of missing and duplicate rows, made once for all cell paints.</summary>
@@ -73,7 +73,7 @@ namespace fenmeLia
         private DevExpress.XtraEditors.DXErrorProvider.DXValidationProvider dxValidationProvider3;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem fisDegistirToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem ficInceleToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem fisInceleToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem changeSlipTypeMenuItem;
         private System.Windows.Forms.ToolStripMenuItem viewDekontPdfMenuItem;
         private System.Windows.Forms.ToolStripMenuItem setTransactionNonTransferableMenuItem;
