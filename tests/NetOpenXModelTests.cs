@@ -7,14 +7,14 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-/// <summary>Part 2: the NetOpenX REST model classes write and read JSON as their comments say.</summary>
+/// <summary>The NetOpenX REST model classes write and read JSON as their comments say.</summary>
 public class NetOpenXModelTests
 {
     private static JObject Write(object model) => JObject.Parse(JsonConvert.SerializeObject(model));
 
-    // Job 13: a record goes out and comes back as its attributes say.
+    // A record goes out and comes back as its attributes say.
     [Fact]
-    public void Job13_RoundTripThroughJson()
+    public void RoundTripThroughJson()
     {
         var line = new ItemSlipLines
         {

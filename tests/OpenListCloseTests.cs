@@ -15,7 +15,7 @@ using static System.FormattableString;
 using H = FormHarness;
 using P = fenmeLia.Process.ProcessHelper;
 
-/// <summary>Jobs 1 (open), 2 (Listele) and 12 (close) on the real form, and the rules they rest on.</summary>
+/// <summary>Open, list (Listele) and close on the real form, and the rules they rest on.</summary>
 public class OpenListCloseTests
 {
     const string Halk = "TR330001200000000044440004", Ykb = "TR120006701000000012345001";
@@ -35,7 +35,7 @@ public class OpenListCloseTests
     }
 
     [Fact]
-    public void Job1_Open_RowsShowTypeCodesRatesStatus_SavedRowsReadBack_SwitchesAndGrouping()
+    public void Open_RowsShowTypeCodesRatesStatus_SavedRowsReadBack_SwitchesAndGrouping()
     {
         TestEnvironment.ResetDatabase();
         // Saved earlier with codes the matching would not give.
@@ -65,7 +65,7 @@ public class OpenListCloseTests
     }
 
     [Fact]
-    public void Job2_List_AllAccountsWithBankColumns_DatesSent_CheckBoxesHideSavedAndShowBalance()
+    public void List_AllAccountsWithBankColumns_DatesSent_CheckBoxesHideSavedAndShowBalance()
     {
         var form = H.Open("101");
         Assert.False(Shown(form, "colAccountBankName") || Shown(form, "colStringBalance"));
@@ -154,7 +154,7 @@ public class OpenListCloseTests
     }
 
     [Fact]
-    public void Job12_Close_StoresGroupingChoice_NewWindowGetsItBack()
+    public void Close_StoresGroupingChoice_NewWindowGetsItBack()
     {
         var form = H.Open("101");
         foreach (int index in new[] { 0, 1 })

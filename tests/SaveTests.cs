@@ -11,7 +11,7 @@ using fenmeLia.UI;
 using Xunit;
 using H = FormHarness;
 
-/// <summary>Jobs 6 (mark non-transferable / undo) and 7 (save) through the real statement form.</summary>
+/// <summary>Mark non-transferable / undo, and save, through the real statement form.</summary>
 public class SaveTests : IDisposable
 {
     const string Ready = "Kaydedilebilir", Saved = "Aktarıldı", NotSent = "Aktarılmayacak";

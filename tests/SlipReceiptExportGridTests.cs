@@ -23,7 +23,7 @@ using fenmeLia.Models;
 using Xunit;
 using H = FormHarness;
 
-/// <summary>Jobs 8–11: inspect/change a saved slip, the bank receipt, export, grid keys and edits.</summary>
+/// <summary>Inspect/change a saved slip, the bank receipt, export, grid keys and edits.</summary>
 public class SlipReceiptExportGridTests
 {
     static GridView View(AccountSummary form) => H.Get<GridView>(form, "gridView");

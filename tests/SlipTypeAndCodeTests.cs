@@ -10,7 +10,7 @@ using fenmeLia.Models;
 using fenmeLia.UI;
 using Xunit;
 
-/// <summary>Jobs 3–5 on the real statement form: change slip type, pick codes per cell, bulk assign.</summary>
+/// <summary>On the real statement form: change slip type, pick codes per cell, bulk assign.</summary>
 public class SlipTypeAndCodeTests : IDisposable
 {
     const string Ready = "Kaydedilebilir", Missing = "Eksik Bilgi";
