@@ -395,10 +395,9 @@ namespace fenmeLia
         private void SetTransactionNonTransferableMenuItem_Click(object sender, EventArgs e)
         {
             int counter = 0;
-            NetsisAccountSummaryData dataRow = new NetsisAccountSummaryData();
             foreach (var index in gridView.GetSelectedRows())
             {
-                dataRow = (NetsisAccountSummaryData)gridView.GetRow(index);
+                var dataRow = (NetsisAccountSummaryData)gridView.GetRow(index);
                 // Only rows without an ERP fiche number that are still transferable are changed.
                 // Each one is marked NonTransferable and stored right away.
                 if (string.IsNullOrEmpty(dataRow.ErpFicheNo) && dataRow.IsNonTransferable == false)
@@ -419,10 +418,9 @@ namespace fenmeLia
         private void SetTransactionTransferableMenuItem_Click(object sender, EventArgs e)
         {
             int counter = 0;
-            NetsisAccountSummaryData dataRow = new NetsisAccountSummaryData();
             foreach (var index in gridView.GetSelectedRows())
             {
-                dataRow = (NetsisAccountSummaryData)gridView.GetRow(index);
+                var dataRow = (NetsisAccountSummaryData)gridView.GetRow(index);
                 if (string.IsNullOrEmpty(dataRow.ErpFicheNo) && dataRow.IsNonTransferable == true)
                 {
                     // The flag must be cleared before GetSummaryStatusText runs, because

@@ -179,7 +179,7 @@ namespace fenmeLia
             }
             else if (!string.IsNullOrEmpty(netsisAccountSummaryData.ErpCheckBillNo))
             {
-                CheckBillModel _checkBill = new CheckBillModel();
+                CheckBillModel _checkBill;
                 // The check/bill number may hold several ';'-separated parts; only the first is
                 // used for the lookup.
                 var checkBillNos = netsisAccountSummaryData.ErpCheckBillNo.Split(';');
