@@ -226,7 +226,7 @@ public class SaveTests : IDisposable
 
         Assert.All(new[] { "TX1006", "TX1010", "TX1015" }, id => Assert.Equal(Saved, Row(id).Status));
         Assert.Equal("TR990001000000000099990000", Erp("SELECT IBAN FROM CARISABIT WHERE CARI_KOD = '120.01.003'"));
-        // A picked bank code updates the bank card unless the EFT setting is on (then only rows without a receiver IBAN do).
+        // A picked bank code updates the bank card unless the setting is on for a virement (then only rows without a receiver IBAN do).
         Assert.Equal(bankCodeUpdateSetting ? "TR330001200000000044440004" : "TR120006701000000012345001", Erp("SELECT IBAN FROM BNKHESSABIT WHERE NETHESKODU = 'HALK-TL'"));
         // Both TX1006 and TX1015 go to the special account 120.01.003: its host screen opens once.
         var screens = Application.OpenForms.Cast<Form>().Where(f => f.Text.StartsWith("Host screen")).ToList();
